@@ -1,0 +1,131 @@
+using System;
+using pDoc.SigCapture;
+using TopazTabletCapture;
+using log4net;
+using System.Reflection;
+using System.Linq;
+using System.Threading;
+
+namespace pDocDuoAutomaticOriginator
+{
+    /// <summary>
+    /// Wraps a single GemViewDisplay that is created on first use. Every method catches its own
+    /// exceptions and reports a failure as false.
+    /// </summary>
+    internal class TTCGVEnableDisable
+    {
+        readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        private GemViewDisplay m_GemViewDisplay;
+        
+        public bool CreateGVObject()
+        {
+            try
+            {
+                // The display object is created only once, and later calls return true without
+                // touching it.
+                if (m_GemViewDisplay == null)
+                {
+                    m_GemViewDisplay = new GemViewDisplay();
+                    var properties = from p in m_GemViewDisplay.GetType().GetProperties()
+                                     where p.GetGetMethod() != null
+                                     select new
+                                     {
+                                         Name = p.Name,
+                                         Value = p.GetGetMethod().Invoke(m_GemViewDisplay, null).ToString()
+                                     };
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                if (log.IsDebugEnabled) log.Debug("CreateGVObject :: EXCEPTION =" + ex.Message);
+                return false;
+            }
+        }
+
+        public bool DisableGV()
+        {
+            try
+            {
+                // A first call only creates the object and leaves Enable as it is; only calls made
+                // after that switch it.
+                if (m_GemViewDisplay == null)
+                {
+                    m_GemViewDisplay = new GemViewDisplay();
+                    var properties = from p in m_GemViewDisplay.GetType().GetProperties()
+                                     where p.GetGetMethod() != null
+                                     select new
+                                     {
+                                         Name = p.Name,
+                                         Value = p.GetGetMethod().Invoke(m_GemViewDisplay, null).ToString()
+                                     };
+                }
+                else
+                {
+                    // Enable is set on a new thread, so this returns true before the change
+                    // happens, and an exception thrown on that thread is not caught by this try.
+                    ThreadStart disableGV = new ThreadStart(() => { m_GemViewDisplay.Enable = false; });
+                    new Thread(disableGV).Start();
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                if (log.IsDebugEnabled) log.Debug("DisableGemView :: EXCEPTION =" + ex.Message);
+                return false;
+            }
+        }
+        
+        public bool EnableGV()
+        {
+            try
+            {
+                if (m_GemViewDisplay == null)
+                {
+                    m_GemViewDisplay = new GemViewDisplay();
+                    var properties = from p in m_GemViewDisplay.GetType().GetProperties()
+                                     where p.GetGetMethod() != null
+                                     select new
+                                     {
+                                         Name = p.Name,
+                                         Value = p.GetGetMethod().Invoke(m_GemViewDisplay, null).ToString()
+                                     };
+                }
+                else
+                {
+                    ThreadStart enableGV = new ThreadStart(() => { m_GemViewDisplay.Enable = true; });
+                    new Thread(enableGV).Start();
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                if (log.IsDebugEnabled) log.Debug("EnableGemView :: EXCEPTION =" + ex.Message);
+                return false;
+            }
+        }
+        
+        public bool IsGemViewEnabled()
+        {
+            try
+            {
+                // Returns false when the object was never created, when Enable reads false, or
+                // when reading it throws.
+                if (m_GemViewDisplay == null)
+                {
+                    return false;
+                }
+                if (m_GemViewDisplay.Enable == false)
+                {
+                    return false;
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                if (log.IsDebugEnabled) log.Debug("IsGemViewEnabled :: EXCEPTION =" + ex.Message);
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace pDocSignerDuoTD
+{
+    /// <summary>
+    /// Gives the four field values one shared number of decimals.
+    /// </summary>
+    public class FormatCoordinates
+    {
+        /// <summary>
+        /// If all four values are whole numbers, they are left untouched. If the longest fraction
+        /// has one digit, all use F1; longer fractions give F2 for all. For example, "10", "20.5",
+        /// "30.127", "5" become "10.00", "20.50", "30.13", "5.00". A null argument throws.
+        /// </summary>
+        public void FormatData(ref string xPos, ref string yPos, ref string Width, ref string Height)
+        {
+            int nxPos;
+            if (xPos.ToString().Split('.').Count() <= 1)
+            {
+                nxPos = 0;
+            }
+            else
+            {
+                nxPos = xPos.ToString().Split('.').ToList().ElementAt(1).Length;
+            }
+            int nyPos;
+            if (yPos.ToString().Split('.').Count() <= 1)
+            {
+                nyPos = 0;
+            }
+            else
+            {
+                nyPos = yPos.ToString().Split('.').ToList().ElementAt(1).Length;
+            }
+            int nWidth;
+            if (Width.ToString().Split('.').Count() <= 1)
+            {
+                nWidth = 0;
+            }
+            else
+            {
+                nWidth = Width.ToString().Split('.').ToList().ElementAt(1).Length;
+            }
+            int nHeight;
+            if (Height.ToString().Split('.').Count() <= 1)
+            {
+                nHeight = 0;
+            }
+            else
+            {
+                nHeight = Height.ToString().Split('.').ToList().ElementAt(1).Length;
+            }
+            int nFlag = 0;
+            if (nxPos > 0 || nyPos > 0 || nWidth > 0 || nHeight > 0)
+            {
+                nFlag = 1;
+            }
+            // This runs after the one-digit check, so any fraction of two or more digits raises
+            // the result to two decimals.
+            if (nxPos > 1 || nyPos > 1 || nWidth > 1 || nHeight > 1)
+            {
+                nFlag = 2;
+            }
+            if (nFlag > 0)
+            {
+                if (nFlag == 1)
+                {
+                    xPos = float.Parse(xPos).ToString("F1");
+                    yPos = float.Parse(yPos).ToString("F1");
+                    Width = float.Parse(Width).ToString("F1");
+                    Height = float.Parse(Height).ToString("F1");
+                }
+                else if (nFlag == 2)
+                {
+                    xPos = float.Parse(xPos).ToString("F2");
+                    yPos = float.Parse(yPos).ToString("F2");
+                    Width = float.Parse(Width).ToString("F2");
+                    Height = float.Parse(Height).ToString("F2");
+                }
+            }
+        }
+    }
+}
