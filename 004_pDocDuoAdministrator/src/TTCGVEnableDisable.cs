@@ -8,7 +8,7 @@ using log4net;
 
 namespace pDocDuoAdministrator
 {
-    class TTCGVEnableDisable
+    public class TTCGVEnableDisable
     {
         /// <summary>
         /// Stays null until one of the Create, Disable or Enable methods first runs.

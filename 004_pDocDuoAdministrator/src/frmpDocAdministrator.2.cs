@@ -503,10 +503,9 @@ namespace pDocDuoAdministrator
                             // copied in.
                             foreach (FileInfo dirFile in selectedDir.GetFiles())
                             {
-                                // dirFile converts to its name here, so joining it with
-                                // _videoFolderPath gives the full path. This relies on
-                                // _videoFolderPath ending with a separator.
-                                bool IsReadOnly = (File.GetAttributes(_videoFolderPath + dirFile) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
+                                // Joining the name with _videoFolderPath gives the full path.
+                                // This relies on _videoFolderPath ending with a separator.
+                                bool IsReadOnly = (File.GetAttributes(_videoFolderPath + dirFile.Name) & FileAttributes.ReadOnly) == FileAttributes.ReadOnly;
                                 if (!IsReadOnly)
                                 {
                                     dirFile.Delete();
@@ -928,10 +927,7 @@ namespace pDocDuoAdministrator
                 if (string.IsNullOrEmpty(txtStaticxmlpath.Text))
                 {
                     ShowMessage(MSG_FIELDDEFIN_PATH_EMPTY, true);
-                    // When the field-definition path is missing, the document-name box is the one
-                    // that gets cleared and focused.
-                    txtDocName.Text = string.Empty;
-                    txtDocName.Focus();
+                    txtStaticxmlpath.Focus();
                     return;
                 }
                 if (File.Exists(strPdfUniqueFileName))

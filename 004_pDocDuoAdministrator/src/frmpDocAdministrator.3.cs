@@ -8,7 +8,6 @@ using pDocDuoConfigurationData;
 using System.Linq;
 using System.Diagnostics;
 using log4net;
-using Topaz;
 
 
 namespace pDocDuoAdministrator
@@ -393,12 +392,11 @@ namespace pDocDuoAdministrator
                     keyName = @"Software\" + _productMode;
                 }
                 Microsoft.Win32.RegistryKey myKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(keyName, false);
-                // If the key is missing, OpenSubKey returns null. The exception that follows is
-                // shown to the user through ShowMessage.
-                lblCopyRight.Text = Convert.ToString(myKey.GetValue("Copyright"));
+                // If the key is missing, OpenSubKey returns null and both values fall back to empty.
+                lblCopyRight.Text = Convert.ToString(myKey?.GetValue("Copyright"));
                 // The version is appended to the label's existing text, so calling this more than
                 // once repeats it.
-                lblVersion.Text = lblVersion.Text + (string)myKey.GetValue("Version");
+                lblVersion.Text = lblVersion.Text + (string)myKey?.GetValue("Version");
                 lblProductName.Text = _productMode;
             }
             catch (Exception ex)

@@ -372,11 +372,9 @@ namespace pDocDuoAdministrator
         /// </summary>        
         private string HexFromRGB(int r, int g, int b)
         {
-            // The colour is built from a "#RRGGBB" string. Name gives eight hex digits with alpha
-            // first, and Remove(0, 2) drops that alpha. For example, (16, 32, 48) gives "#102030",
-            // then "ff102030", then "102030". Each component is expected to be in 0–255 so it
-            // formats as two digits.
-            return System.Drawing.ColorTranslator.FromHtml(string.Format("#{0:X2}{1:X2}{2:X2}", r, g, b)).Name.Remove(0, 2);
+            // The colour is written as six lower-case hex digits. For example, (16, 32, 48) gives
+            // "102030". Each component is expected to be in 0–255 so it formats as two digits.
+            return string.Format("{0:x2}{1:x2}{2:x2}", r, g, b);
         }
 
         /// <summary>

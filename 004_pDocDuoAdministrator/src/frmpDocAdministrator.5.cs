@@ -128,7 +128,7 @@ namespace pDocDuoAdministrator
                         //No click show the pre-existing storage folder path
                         newStoragePath = _storagePath;
                         txtSaveFolder.Text = newStoragePath;
-                        CreateSubDirectories(newStoragePath);
+                        CreateSubDirectories(Environment.ExpandEnvironmentVariables(newStoragePath));
                     }
                 }
 
@@ -471,7 +471,7 @@ namespace pDocDuoAdministrator
                 }
                 else
                 {
-                    ShowMessage(MSG_TIMEOUT_INTERVAL_LIMTS, true);
+                    ShowMessage(MSG_TIMEOUT_NULL_EMPTY, true);
                     this.txtSigningSessionTimeOut.Focus();
                     return false;
                 }
@@ -1206,7 +1206,7 @@ namespace pDocDuoAdministrator
                 // The native callback increments a captured counter once per display monitor.
                 // Returning true continues the enumeration. The delegate is kept in a local
                 // variable so it stays alive for the duration of the synchronous call.
-                callback = delegate(IntPtr hDesktop, IntPtr hdc, ref Rectangle pRect, int lParam)
+                callback = delegate(IntPtr hDesktop, IntPtr hdc, ref Rect pRect, int lParam)
                 {
                     count++;
                     return true;
