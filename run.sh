@@ -9,11 +9,17 @@ set -e
 here=$(cd "$(dirname "$0")" && pwd)
 name=${1:?program name}; shift
 export MONO_IOMAP=all
+export USERPROFILE=${USERPROFILE:-$HOME}   # expands %USERPROFILE% in StorageFolderPath, as on Windows
 settings="/usr/share/pDoc Signer Duo"   # CommonApplicationData under Mono
 mkdir -p "$settings/Idle Display/Images" "$settings/Idle Display/Video" "$settings/Standard Forms" "$settings/Monitor"
 cp -rn "$here/Resources/Settings/." "$settings/"
+# The scroll bar width key that Windows always has (Mono keeps HKCU under ~/.mono/registry).
+mkdir -p "$HOME/.mono/registry/CurrentUser/control panel/desktop/windowmetrics"
+bash "$here/Resources/printer.sh" > /dev/null 2>&1 || echo "run.sh: no printer (CUPS with cups-pdf) could be set up" >&2
 mkdir -p "$here/bin/run"
 cp -f "$(readlink -f "$(command -v mono)")" "$here/bin/run/$name"
+# The originators start the signer through this copy, so it runs under its own name.
+[ -e "$here/bin/run/sytaNor" ] || cp "$(readlink -f "$(command -v mono)")" "$here/bin/run/sytaNor"
 if [ -z "${DISPLAY:-}" ]; then
   exec xvfb-run -a -s "-screen 0 1280x1024x24" "$here/bin/run/$name" "$here/bin/$name.exe" "$@"
 fi
