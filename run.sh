@@ -10,9 +10,12 @@ here=$(cd "$(dirname "$0")" && pwd)
 name=${1:?program name}; shift
 export MONO_IOMAP=all
 export USERPROFILE=${USERPROFILE:-$HOME}   # expands %USERPROFILE% in StorageFolderPath, as on Windows
+export PATH="$here/bin:$PATH"   # where the signer finds osk.exe, the on-screen keyboard (stand-in)
 settings="/usr/share/pDoc Signer Duo"   # CommonApplicationData under Mono
 mkdir -p "$settings/Idle Display/Images" "$settings/Idle Display/Video" "$settings/Standard Forms" "$settings/Monitor"
 cp -rn "$here/Resources/Settings/." "$settings/"
+# The product's registry values the installer writes (Version, Copyright; Mono keeps HKLM in /etc/mono/registry).
+mkdir -p /etc/mono/registry && cp -rn "$here/Resources/Registry/." /etc/mono/registry/
 # The scroll bar width key that Windows always has (Mono keeps HKCU under ~/.mono/registry).
 mkdir -p "$HOME/.mono/registry/CurrentUser/control panel/desktop/windowmetrics"
 bash "$here/Resources/printer.sh" > /dev/null 2>&1 || echo "run.sh: no printer (CUPS with cups-pdf) could be set up" >&2

@@ -17,6 +17,9 @@ using System.Globalization;
 using log4net;
 using iTextSharp.text.pdf;
 using pDocDuoConfigurationData;
+using pDocDuoAutomaticOriginator;
+using sytaNor;
+using UpdateRegistry = pDocDuoAutomaticOriginator.UpdateRegistry;
 
 
 namespace pDocDuoManualOriginator
@@ -140,7 +143,7 @@ namespace pDocDuoManualOriginator
         private ManualResetEvent _oSignalEvent = new ManualResetEvent(false);
         private PdfReader _reader;
         private UTF8Encoding _encoding;
-        private clsGVEnableDisable _gvEnableDisable;
+        private pDocDuoAdministrator.TTCGVEnableDisable _gvEnableDisable;
         private ContextMenuStrip _contextMnuStrip;
         private ToolStripItem _removeDocumentFromList;
         private String _fileCreatedPath = string.Empty;
@@ -214,7 +217,7 @@ namespace pDocDuoManualOriginator
 		{
             try
             {
-                _gvEnableDisable = new clsGVEnableDisable();
+                _gvEnableDisable = new pDocDuoAdministrator.TTCGVEnableDisable();
                 _gvEnableDisable.EnableGemView();
                 // Gives the display time to come up after it is enabled, before connection and
                 // monitor checks run.
@@ -875,6 +878,7 @@ namespace pDocDuoManualOriginator
                     if (CheckClientBusyStatus())
                     {
                         ShowMessage(MSG_CLIENT_BUSY, true);
+                        pipeServer.Close();
                         return;
                     }
                 }
@@ -1029,6 +1033,7 @@ namespace pDocDuoManualOriginator
                     // push before anything is sent.
                     if (!CheckForSecurityAttributes(PDFFilePath))
                     {
+                        pipeServer.Close();
                         return;
                     }
 
@@ -1087,6 +1092,7 @@ namespace pDocDuoManualOriginator
                                 {
                                     ShowMessage(MSG_UNEXPECTED_ERROR, false);
                                 }
+                                pipeServer.Close();
                                 return;
                             }
 
@@ -1123,6 +1129,7 @@ namespace pDocDuoManualOriginator
                             {
                                 ShowMessage(MSG_UNEXPECTED_ERROR, false);
                             }
+                            pipeServer.Close();
                             return;
                         }
 
@@ -1159,6 +1166,7 @@ namespace pDocDuoManualOriginator
                 if (!File.Exists(_tabletDisplayAppPath))
                 {
                     ShowMessage(_msg_TD_missing, true);
+                    pipeServer.Close();
                     return;
                 }
 
@@ -1245,6 +1253,7 @@ namespace pDocDuoManualOriginator
                         pipeClient.Dispose();
                     }
 
+                    pipeServer.Close();
                     return;
                 }
 
@@ -1376,8 +1385,8 @@ namespace pDocDuoManualOriginator
                 NamedPipeServerStream pipeServer = (NamedPipeServerStream)iar.AsyncState;
                 pipeServer.EndWaitForConnection(iar);//Flush the pipe if we read from it.
 
-                // A single read of at most 50 bytes, and the pipe is closed afterwards. Every
-                // status reply, including "status~password", has to fit in one 50-byte message.
+                // The reply is read 50 bytes at a time until the signer closes its end, so a
+                // long "status~password" reply arrives whole. The pipe is closed afterwards.
                 byte[] pipeBuffer = new byte[50];
 
                 if (log.IsDebugEnabled)
@@ -1401,6 +1410,10 @@ namespace pDocDuoManualOriginator
                 }
 
                 pipeBufferTemp.Write(pipeBuffer, 0, noBytesRead);
+                while (noBytesRead > 0 && (noBytesRead = pipeServer.Read(pipeBuffer, 0, pipeBuffer.Length)) > 0)
+                {
+                    pipeBufferTemp.Write(pipeBuffer, 0, noBytesRead);
+                }
 
                 if (log.IsDebugEnabled)
                 {
@@ -1618,6 +1631,10 @@ namespace pDocDuoManualOriginator
                         return;
                     }
 
+                    if (_timer != null)
+                    {
+                        _timer.Dispose();
+                    }
                     // Called directly because this handler already runs on the UI thread. The
                     // timer and pipe callbacks use BeginInvoke instead.
                     UpdateDocSignedList(_sentPDFFileName, _sendingTime, "TERMINATED");
@@ -2185,7 +2202,15 @@ namespace pDocDuoManualOriginator
                     _tabletDisplayAppPath = Path.GetDirectoryName(_tabletDisplayAppPath);
                     _tabletDisplayAppPath = Path.Combine(_tabletDisplayAppPath, _tabletDisplayAppName + ".exe");
 
-                    if (File.Exists(_tabletDisplayAppPath))
+                    // Under Mono a started .exe runs in the starting runtime and takes its process
+                    // name; the runtime copy named after the signer (run\sytaNor, laid out by the
+                    // start command) keeps the name the lookups by _tabletDisplayAppName use.
+                    string runtimeCopy = Path.Combine(Path.GetDirectoryName(_tabletDisplayAppPath), "run", _tabletDisplayAppName);
+                    if (File.Exists(runtimeCopy))
+                    {
+                        System.Diagnostics.Process.Start(runtimeCopy, '"' + _tabletDisplayAppPath + '"');
+                    }
+                    else if (File.Exists(_tabletDisplayAppPath))
                     {
                         System.Diagnostics.Process.Start(_tabletDisplayAppPath);
                     }

@@ -10,9 +10,13 @@ namespace pDocDuoAutomaticOriginator
         /// Horizontal DPI is read once in the constructor, and Load uses it to decide whether to
         /// rescale.
         /// </summary>
-        private float _screenDPIX;
+        public float _screenDPIX;
         private float _screenDPIY;
         private string strSecurePassword = string.Empty;
+        // Set by the signer (sytaNor) before it shows the form on the pen display.
+        public bool _isDedicated;
+        public int _ScreenNum;
+        public string MessageCaption, _OskValue, _openPwdTitle, _displayTxtProtectDoc, _okButTxt, _blankPwdTxt, _wrongPwdTxt, _okFrmBtn, _cancelFrmBtn;
 
         public SecureForm()
         {
@@ -89,6 +93,11 @@ namespace pDocDuoAutomaticOriginator
 
         private void SecureForm_Load(object sender, EventArgs e)
         {
+            // The signer passes its string table's texts; without them the designer's stay.
+            if (!string.IsNullOrEmpty(_openPwdTitle)) Text = _openPwdTitle;
+            if (!string.IsNullOrEmpty(_displayTxtProtectDoc)) lblPassword.Text = _displayTxtProtectDoc;
+            if (!string.IsNullOrEmpty(_okFrmBtn)) btnOK.Text = _okFrmBtn;
+            if (!string.IsNullOrEmpty(_cancelFrmBtn)) btnCancel.Text = _cancelFrmBtn;
             //Check screen width is wide as 1680
             int screenWidth = Screen.PrimaryScreen.Bounds.Width;
             // Rescales only when the screen is at least 1680 pixels wide and the DPI is exactly

@@ -1,5 +1,4 @@
 using System;
-using pDoc.SigCapture;
 using TopazTabletCapture;
 using log4net;
 using System.Reflection;
@@ -12,7 +11,7 @@ namespace pDocDuoAutomaticOriginator
     /// Wraps a single GemViewDisplay that is created on first use. Every method catches its own
     /// exceptions and reports a failure as false.
     /// </summary>
-    internal class TTCGVEnableDisable
+    public class TTCGVEnableDisable
     {
         readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         private GemViewDisplay m_GemViewDisplay;

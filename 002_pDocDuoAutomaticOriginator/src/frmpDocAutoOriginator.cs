@@ -5,11 +5,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Pipes;
 using System.Diagnostics;
-using pdfCaptureDLL;
 using System.Text;
 using System.Threading;
 using System.Reflection;
-using pDoc.SigCapture;
 using System.Xml;
 using System.Drawing;
 using System.Linq;
@@ -94,7 +92,7 @@ namespace pDocDuoAutomaticOriginator
         bool _userConfirmAppendDateTime;
         bool _IsTerminated;
         bool _isErrorStatus;
-        clsGVEnableDisable _gvEnableDisable;
+        pDocDuoAdministrator.TTCGVEnableDisable _gvEnableDisable;
         frmFileName _frmFileName;
         TTCGVEnableDisable _ttcGVEnableDisable;
         float _screenDPIX;
@@ -187,7 +185,7 @@ namespace pDocDuoAutomaticOriginator
                 {
                     log.Debug("In frmpDocAutoOriginator_Load");
                 }
-                _gvEnableDisable = new clsGVEnableDisable();
+                _gvEnableDisable = new pDocDuoAdministrator.TTCGVEnableDisable();
                 this.Text = _caption;
                 SetCenterToScreen();
                 _timer = null;
@@ -365,6 +363,10 @@ namespace pDocDuoAutomaticOriginator
                                 DialogResult result = MessageBox.Show(this, MSG_CLOSE_ORIGINATOR, _caption, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
                                 if (result == DialogResult.Yes)
                                 {
+                                    // The session is ended as by Terminate, so the document is filed under Terminated first.
+                                    _IsTerminated = true;
+                                    _receivedTime = DateTime.Now.ToString("DyyyyMMddTHHmmss", CultureInfo.InvariantCulture);
+                                    SavedTerminatedPDFFile(_sentPDFPath, _receivedTime);
                                     TerminateSigner();
                                     DeleteFile(_sentPDFPath);
                                     if (_pipeServer != null)
@@ -393,6 +395,9 @@ namespace pDocDuoAutomaticOriginator
                             DialogResult result = MessageBox.Show(this, MSG_CLOSE_ORIGINATOR, _caption, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
                             if (result == DialogResult.Yes)
                             {
+                                _IsTerminated = true;
+                                _receivedTime = DateTime.Now.ToString("DyyyyMMddTHHmmss", CultureInfo.InvariantCulture);
+                                SavedTerminatedPDFFile(_sentPDFPath, _receivedTime);
                                 TerminateSigner();
                                 DeleteFile(_sentPDFPath);
                                 if (_pipeServer != null)
@@ -782,14 +787,13 @@ namespace pDocDuoAutomaticOriginator
                         }
                     }
                     _receivedTime = DateTime.Now.ToString("DyyyyMMddTHHmmss", CultureInfo.InvariantCulture);
-                    // _isErrorStatus is false after a tablet CANCEL, so the copy is filed as
-                    // cancelled. It becomes true after ERROR or a session timeout, and then the
-                    // status picks the Error or Timedout folder.
-                    if(_isErrorStatus == false)
+                    // A tablet CANCEL files the copy as cancelled, a session timeout as timed out,
+                    // and any error status (_isErrorStatus) under Error.
+                    if(_isErrorStatus == false && !_IsSigningTimeOut)
                         SavedCancelledPDFFile(_sentPDFPath, _receivedTime);
                     else if (btnSaveSignedDoc.Text == ERROR_CAPTION_FOR_BTN && _IsSigningTimeOut)
                         SavedTimedoutPDFFile(_sentPDFPath, _receivedTime);
-                    else if (btnSaveSignedDoc.Text == ERROR_CAPTION_FOR_BTN && _retStatus == "ERROR" )
+                    else
                         SavedErrorPDFFile(_sentPDFPath, _receivedTime);
 
                     if (File.Exists(_sentPDFPath))
@@ -957,14 +961,13 @@ namespace pDocDuoAutomaticOriginator
             try
             {
                 // FormClosing sets _pipeServer to null after closing it. A callback that fires
-                // afterwards is treated as an error and does not touch the closed stream.
+                // afterwards comes from the close and does not touch the closed stream.
                 if (_pipeServer == null)
                 {
                     if (log.IsDebugEnabled)
                     {
                         log.Debug("WaitForConnectionCallBack :: NamedPipe disconnected !!!!!!!!!!");
                     }
-                    SetErrorStatus();
                     return;
                 }
                 NamedPipeServerStream nPipeServer = (NamedPipeServerStream)iar.AsyncState;               
@@ -1160,8 +1163,10 @@ namespace pDocDuoAutomaticOriginator
                             {
                                 this.EnableSaveSignButton();
                                 this.UpdateControls(ERROR_CAPTION_FOR_BTN, MSG_CANCEL_STATUS);
-                                if (_showOperatorConfirmDialog == false)
+                                if (_showOperatorConfirmDialog == false && _cancelledDoc == false)
                                 {
+                                    _receivedTime = DateTime.Now.ToString("DyyyyMMddTHHmmss", CultureInfo.InvariantCulture);
+                                    SavedCancelledPDFFile(_sentPDFPath, _receivedTime);
                                     DeleteFile(_sentPDFPath);                                    
                                     Thread.Sleep(2000);                                   
                                     this.Close();
@@ -1206,6 +1211,8 @@ namespace pDocDuoAutomaticOriginator
                                 this.UpdateControls(ERROR_CAPTION_FOR_BTN, MSG_ERROR_STATUS);
                                 if (_showOperatorConfirmDialog == false)
                                 {
+                                    _receivedTime = DateTime.Now.ToString("DyyyyMMddTHHmmss", CultureInfo.InvariantCulture);
+                                    SavedErrorPDFFile(_sentPDFPath, _receivedTime);
                                     DeleteFile(_sentPDFPath);
                                     Thread.Sleep(2000);                                    
                                     this.Close();
@@ -1265,15 +1272,9 @@ namespace pDocDuoAutomaticOriginator
                         {
                             if (this.InvokeRequired)
                             {
-                                // The save, cancel or resume prompt must run on the UI thread. On
-                                // this thread, a timed-out copy is also filed when no operator
-                                // confirmation is configured.
+                                // The save, cancel or resume prompt (or, without operator
+                                // confirmation, the filing) runs on the UI thread.
                                 this.BeginInvoke(new InvokeSaveConfirm(SignSessionOption));
-                                if (_showOperatorConfirmDialog == false)
-                                {
-                                    _receivedTime = DateTime.Now.ToString("DyyyyMMddTHHmmss", CultureInfo.InvariantCulture);
-                                    SavedTimedoutPDFFile(_sentPDFPath, _receivedTime);
-                                }
                             }
                             else
                             {
@@ -1923,7 +1924,7 @@ namespace pDocDuoAutomaticOriginator
                         PdfPrint printer = new PdfPrint(pdfPath, frmPrint.FromPage, frmPrint.ToPage,_openPwd);
                         try
                         {                            
-                            printer._numCopiesToPrint = _numCopiesToPrint;
+                            printer._numCopiesToPrint = frmPrint._numCopiesToPrint;
                             printer.Print(_checkPrinterStatus);
                         }
                         catch (Exception printEx)
@@ -2379,9 +2380,7 @@ namespace pDocDuoAutomaticOriginator
                     {
                         fileName = _stdDocumentName;
                     }
-                    // Operator text is added only when a positive max length is configured. With
-                    // _maxLength of 0, the text is dropped from the name even when it was typed.
-                    if (_addOperatorNameOption == "1"  && _maxLength > 0 && !string.IsNullOrEmpty(_textFileName))
+                    if (_addOperatorNameOption == "1" && !string.IsNullOrEmpty(_textFileName))
                     {
                         if (_fileNamePosition == "0")
                         {
@@ -2396,8 +2395,7 @@ namespace pDocDuoAutomaticOriginator
                 else if (_fileNamingOption == "2")
                 {
                     string UserDetail = string.Empty;
-                    // Only these field combinations produce a name. Last name alone, or room
-                    // number alone, matches none of them, so the original file name is kept.
+                    // The fields entered are joined in the order first-last-room.
                     if (!string.IsNullOrEmpty(_firstName) && !string.IsNullOrEmpty(_lastName) && !string.IsNullOrEmpty(_roomNumber))
                     {
                         UserDetail = _firstName + "-" + _lastName + "-" + _roomNumber;                                              
@@ -2417,6 +2415,14 @@ namespace pDocDuoAutomaticOriginator
                     else if (!string.IsNullOrEmpty(_firstName) && string.IsNullOrEmpty(_lastName) && !string.IsNullOrEmpty(_roomNumber))
                     {
                         UserDetail = _firstName + "-" + _roomNumber;                       
+                    }
+                    else if (string.IsNullOrEmpty(_firstName) && !string.IsNullOrEmpty(_lastName) && string.IsNullOrEmpty(_roomNumber))
+                    {
+                        UserDetail = _lastName;
+                    }
+                    else if (string.IsNullOrEmpty(_firstName) && string.IsNullOrEmpty(_lastName) && !string.IsNullOrEmpty(_roomNumber))
+                    {
+                        UserDetail = _roomNumber;
                     }
                     // An empty UserDetail leaves fileName as the sent document's name.
                     if (!string.IsNullOrEmpty(UserDetail))
@@ -2579,9 +2585,7 @@ namespace pDocDuoAutomaticOriginator
                 {
                     int counter = 1;
                     bool appendFlag = false;
-                    // This strips the trailing backslash to get the folder. It relies on
-                    // destinationPDFPath ending in '\' and throws if it holds none.
-                    string tempDestinationPDFPath = destinationPDFPath.Remove(destinationPDFPath.LastIndexOf('\\'));
+                    string tempDestinationPDFPath = Path.GetDirectoryName(destinationPDFPath);
                     string[] files = Directory.GetFiles(tempDestinationPDFPath, "*.pdf");
                     List<string> fileItems = new List<string>();
                     foreach (string file in files)
@@ -3182,7 +3186,7 @@ namespace pDocDuoAutomaticOriginator
                 string destinationAccountPDFPath = string.Empty;
                 // This is the folder of the sent file. The sidecar XML is looked up there by base
                 // name.
-                string sentPDFFilePath = sentPDFPath.Remove(sentPDFPath.LastIndexOf('\\'));
+                string sentPDFFilePath = Path.GetDirectoryName(sentPDFPath);
                 string strFileName = Path.GetFileNameWithoutExtension(sentPDFPath);
                 string fileName = UpdatePDFFileName(strFileName, _receivedTime, sentPDFPath);
                 string rootLocalPath = _storageFolderPath;

@@ -1,5 +1,6 @@
 using pDocDuoConfigurationData;
 using SigUtil;
+using Utilities = SigUtil.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -15,11 +16,8 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.XPath;
-using pDoc.SigCapture;
-using pDoc.SigEmbed;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using ceTe.DynamicPdf;
 using System.Media;
 using System.Resources;
 using System.Management;
@@ -845,7 +843,11 @@ namespace sytaNor
                 _innerpic.MouseUp += new MouseEventHandler(_innerpic_MouseUp);
                 _innerpic.MouseDoubleClick += new MouseEventHandler(_innerpic_MouseDoubleClick);
 
+                // A new session starts with no changes, audit records or visited pages of the last.
                 _dirty = false;
+                _formDirty = false;
+                _AuditInfo.Clear();
+                _pagesViewed.Clear();
                 _openPwdDlg = false;
                 _textBoxDirty = false;
                 _chkBoxDirty = false;
@@ -957,7 +959,10 @@ namespace sytaNor
                 string sigPDFFileName = _orgPDFFile;
                 Path.GetFileNameWithoutExtension(sigPDFFileName);
 
-                SetSystemInformation();
+                if (!SetSystemInformation())
+                {
+                    return;
+                }
 
                 if (log.IsDebugEnabled == true)
                 {

@@ -14,6 +14,7 @@ using Microsoft.Win32;
 using iTextSharp;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using Font = System.Drawing.Font;
 
 using System.Diagnostics;
 
@@ -76,6 +77,22 @@ namespace sytaNor
             }
         }
 
+        /// <summary>
+        /// Turns the page as the page buttons do: +1 to the next page, -1 to the previous one,
+        /// only while that button is enabled.
+        /// </summary>
+        private void TriggerPageMove(int direction)
+        {
+            if (direction > 0 && btnNextPage.Enabled)
+            {
+                btnNextPage_Click(btnNextPage, EventArgs.Empty);
+            }
+            else if (direction < 0 && btnPreviousPage.Enabled)
+            {
+                btnPreviousPage_Click(btnPreviousPage, EventArgs.Empty);
+            }
+        }
+
         
 
         /// <summary>
@@ -108,7 +125,7 @@ namespace sytaNor
         {
             try
             {
-                IList<iTextSharp.text.pdf.AcroFields.FieldPosition> fieldPositions = reader.AcroFields.GetFieldPositions(signFldName);
+                IList<FieldPosition> fieldPositions = FieldPosition.Of(reader.AcroFields.GetFieldPositions(signFldName));
                 // A field with no positions returns false without inspecting any widget.
                 if (fieldPositions.Count > 0)
                 {
@@ -133,7 +150,7 @@ namespace sytaNor
 
                             if (widget != null)
                             {
-                                PdfNumber ff = widget.GetAsNumber(PdfName.FF);
+                                PdfNumber ff = widget.GetAsNumber(PdfName.Ff);
                                 // This is a bitwise test, so other flags that share the /Ff number
                                 // do not affect the result. A widget with no /Ff entry counts as
                                 // not read-only.

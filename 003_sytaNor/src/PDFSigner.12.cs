@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using AxWMPLib;
 using log4net;
-using pDoc.SigEmbed;
 using SigUtil;
 using System.Reflection;
 using iTextSharp.text.pdf;
@@ -100,6 +99,32 @@ namespace sytaNor
             public int Y;
             public int Press;
         }
+        #endregion
+
+        #region Win32
+        private const int WM_SYSCOMMAND = 0x0112;
+        private const int SC_MINIMIZE = 0xF020;
+        private const string ERROR_MSG_VIDEO_COUNT_ZERO = "Unable to complete the operation. Could not find any video in the specified path.";
+        private const string ERROR_MSG_IMAGES_COUNT_ZERO = "Unable to complete the operation. Could not find any image in the specified path.";
+
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool SendNotifyMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern int SendMessage(IntPtr hWnd, int msg, int wParam, int lParam);
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool SetForegroundWindow(IntPtr hWnd);
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern int GetSystemMetrics(SystemMetric smIndex);
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool GetWindowRect(System.Runtime.InteropServices.HandleRef hWnd, out RECT lpRect);
+        [System.Runtime.InteropServices.DllImport("kernel32.dll")]
+        private static extern bool Wow64DisableWow64FsRedirection(ref IntPtr ptr);
+        [System.Runtime.InteropServices.DllImport("kernel32.dll")]
+        private static extern bool Wow64RevertWow64FsRedirection(IntPtr ptr);
+        [System.Runtime.InteropServices.DllImport("kernel32.dll")]
+        private static extern void OutputDebugString(string lpOutputString);
         #endregion
 
         #region Logger

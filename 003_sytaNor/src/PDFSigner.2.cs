@@ -21,7 +21,6 @@ using iTextSharp.text.pdf;
 using iTextSharp.text.xml;
 using log4net;
 using log4net.Config;
-using pDocDuoCD;
 
 namespace sytaNor
 {
@@ -863,10 +862,10 @@ namespace sytaNor
                             CloseNoDriverMode();
 
                             int unreadOnlySignatures = 0;
-                            List<string> fields = _reader.AcroFields.GetBlankSignatureNames();
+                            IList<string> fields = _reader.AcroFields.GetBlankSignatureNames();
                             for (int i = 0; i < fields.Count; i++)
                             {
-                                IList<iTextSharp.text.pdf.AcroFields.FieldPosition> fieldpos = _reader.AcroFields.GetFieldPositions(fields[i].ToString());
+                                IList<FieldPosition> fieldpos = FieldPosition.Of(_reader.AcroFields.GetFieldPositions(fields[i].ToString()));
                                 if (fieldpos.Count > 0 && !SignFieldReadOnlyForRequireAllSignatureFields(_reader, fields[i].ToString()))
                                     unreadOnlySignatures++;
                             }

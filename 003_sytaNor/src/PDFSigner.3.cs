@@ -10,7 +10,9 @@ using iTextSharp.text.pdf;
 using ceTe.DynamicPDF.Rasterizer;
 using System.Threading;
 using TopazTabletCapture;
+using pDocDuoAutomaticOriginator;
 using SigUtil;
+using Utilities = SigUtil.Utilities;
 using System.Xml;
 
 
@@ -204,7 +206,7 @@ namespace sytaNor
                 _tabIndex = 0;
                 // Reading stays restricted while the permissions of this document are checked. It
                 // is switched on only after every permission check has passed.
-                iTextSharp.text.pdf.PdfReader.unethicalreading = false;
+                iTextSharp.text.pdf.PdfReader.AllowOpenWithFullPermissions = false;
                 _innerpic.Cursor = System.Windows.Forms.Cursors.Default;
                 _secureWithOpenPwd = false;
                 _isDocumentSigned = false;
@@ -456,7 +458,7 @@ namespace sytaNor
                 // document as signed.
                 this._signFieldCount = this._reader.AcroFields.GetBlankSignatureNames().Count;
                 
-                List<string> sigNames = this._reader.AcroFields.GetSignatureNames();
+                IList<string> sigNames = this._reader.AcroFields.GetSignatureNames();
                 if (sigNames.Count > 0)
                 {
                     this._isDocumentSigned = true;
@@ -475,7 +477,7 @@ namespace sytaNor
                 // Reading restrictions are lifted only after every permission check has passed, so
                 // the rendering and field reads that follow are not blocked by owner-password
                 // limits.
-                iTextSharp.text.pdf.PdfReader.unethicalreading = true;
+                iTextSharp.text.pdf.PdfReader.AllowOpenWithFullPermissions = true;
                 _innerpic.Cursor = System.Windows.Forms.Cursors.Default;
                 // Signature field limits are stated at 96 DPI and scaled to the screen. Example:
                 // at 144 DPI the limits are 75 by 45 pixels.
@@ -824,7 +826,7 @@ namespace sytaNor
                     {
                         this._reader.Close();
                     }
-                    iTextSharp.text.pdf.PdfArray pdfArray = pdfDict.GetAsArray(iTextSharp.text.pdf.PdfName.ANNOTS);
+                    iTextSharp.text.pdf.PdfArray pdfArray = pdfDict.GetAsArray(iTextSharp.text.pdf.PdfName.Annots);
                     if (pdfArray == null || pdfArray.Length == 0)
                         return;
                     foreach (iTextSharp.text.pdf.PdfObject pdfObject in pdfArray.ArrayList)
@@ -832,9 +834,9 @@ namespace sytaNor
                         iTextSharp.text.pdf.PdfDictionary pdfDict1 = (iTextSharp.text.pdf.PdfDictionary)iTextSharp.text.pdf.PdfReader.GetPdfObject(pdfObject);
                         // Only Text annotations (sticky notes) are tested. Their rectangle is
                         // mapped to image pixels and checked against the click position.
-                        if (((iTextSharp.text.pdf.PdfName)pdfDict1.Get(iTextSharp.text.pdf.PdfName.SUBTYPE)).Equals(iTextSharp.text.pdf.PdfName.TEXT))
+                        if (((iTextSharp.text.pdf.PdfName)pdfDict1.Get(iTextSharp.text.pdf.PdfName.Subtype)).Equals(iTextSharp.text.pdf.PdfName.Text))
                         {
-                            iTextSharp.text.pdf.PdfArray pdfArray2 = pdfDict1.GetAsArray(iTextSharp.text.pdf.PdfName.RECT);
+                            iTextSharp.text.pdf.PdfArray pdfArray2 = pdfDict1.GetAsArray(iTextSharp.text.pdf.PdfName.Rect);
                             int pageRotation = _reader.GetPageRotation(this._currentPageNumber + 1);
                             iTextSharp.text.Rectangle pageRect = _reader.GetPageSizeWithRotation(this._currentPageNumber + 1);
                             float numberX = 0;
@@ -895,7 +897,7 @@ namespace sytaNor
                                 this._showCommentsFrm.ControlBox = false;
                                 this._showCommentsFrm.Text = null;
                                 this._showCommentsFrm.ShowInTaskbar = false;
-                                iTextSharp.text.pdf.PdfString pdfstring = ((iTextSharp.text.pdf.PdfString)(pdfDict1.Get(iTextSharp.text.pdf.PdfName.CONTENTS)));
+                                iTextSharp.text.pdf.PdfString pdfstring = ((iTextSharp.text.pdf.PdfString)(pdfDict1.Get(iTextSharp.text.pdf.PdfName.Contents)));
                                 if (pdfstring != null)
                                 {
                                     this._showCommentsFrm.Comments = pdfstring.ToUnicodeString();
@@ -903,9 +905,9 @@ namespace sytaNor
                                 // A PDF date of the form "D:YYYYMMDDHHmmSS" is parsed from fixed
                                 // positions. Any other value is shown unchanged. A shorter string
                                 // starting with D throws, and the error is reported in the catch
-                                // below.
-                                string modifiedDate = pdfDict1.Get(iTextSharp.text.pdf.PdfName.CREATIONDATE).ToString();
-                                if (modifiedDate.Substring(0, 1) == "D")
+                                // below. A note without a date shows none.
+                                string modifiedDate = Convert.ToString(pdfDict1.Get(iTextSharp.text.pdf.PdfName.Creationdate));
+                                if (modifiedDate.StartsWith("D"))
                                 {
                                     DateTime modifiedTime = new DateTime(Int32.Parse(modifiedDate.Substring(2, 4)), Int32.Parse(modifiedDate.Substring(6, 2)), Int32.Parse(modifiedDate.Substring(8, 2)), Int32.Parse(modifiedDate.Substring(10, 2)), Int32.Parse(modifiedDate.Substring(12, 2)), Int32.Parse(modifiedDate.Substring(14, 2)));
                                     this._showCommentsFrm.CommentsDate = modifiedTime.ToString();
@@ -915,14 +917,18 @@ namespace sytaNor
                                     this._showCommentsFrm.CommentsDate = modifiedDate;
                                 }
 //Below code for getting the form field comments
-                                string modifiedcomments = pdfDict1.Get(iTextSharp.text.pdf.PdfName.RC).ToString();
+                                string modifiedcomments = Convert.ToString(pdfDict1.Get(iTextSharp.text.pdf.PdfName.Rc));
                                 byte[] p_Buffer = Encoding.UTF8.GetBytes(modifiedcomments);
                                 MemoryStream p_Stream = new MemoryStream(p_Buffer);
                                 XmlDocument xmlDoc = new XmlDocument();
                                 // Setting XmlResolver to null stops external entities in the
                                 // annotation from being resolved.
                                 xmlDoc.XmlResolver = null;
-                                xmlDoc.Load(p_Stream);
+                                // A note without rich text (/RC) keeps the form's own font.
+                                if (modifiedcomments.Length > 0)
+                                {
+                                    xmlDoc.Load(p_Stream);
+                                }
                                 XmlNodeList objXmlNodeList = xmlDoc.GetElementsByTagName("span");
                                 foreach (XmlNode objXmlNode in objXmlNodeList)
                                 {

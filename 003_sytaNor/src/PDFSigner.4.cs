@@ -13,8 +13,6 @@ using AxWMPLib;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.Text.RegularExpressions;
-using SigFieldProp;
-using Topaz.PDF;
 using System.Linq;
 using pDocDuoConfigurationData;
 
@@ -24,7 +22,7 @@ namespace sytaNor
     {
         private struct blankSigFlds
         {
-            public List<string> blankSignFldName;
+            public IList<string> blankSignFldName;
         }
 
         /// <summary>
@@ -65,7 +63,7 @@ namespace sytaNor
 
                 for (int i = 0; i < bSigFld.blankSignFldName.Count; i++)
                 {
-                    IList<AcroFields.FieldPosition> fPos = af.GetFieldPositions(bSigFld.blankSignFldName[i].ToString());
+                    IList<FieldPosition> fPos = FieldPosition.Of(af.GetFieldPositions(bSigFld.blankSignFldName[i].ToString()));
                     // Only the first widget position of each blank field is used, and only when it
                     // lies on the page shown; page numbers from iText are 1-based while
                     // _currentPageNumber is 0-based.
@@ -724,17 +722,17 @@ namespace sytaNor
                     lockDic = fsSigFld.GetWidget(0);
                     if (lockDic != null)
                     {
-                        PdfDictionary LockDict = (PdfDictionary)PdfReader.GetPdfObject(lockDic.Get(PdfName.LOCK));
+                        PdfDictionary LockDict = (PdfDictionary)PdfReader.GetPdfObject(lockDic.Get(PdfName.Lock));
                         if (LockDict != null)
                         {
                             //Check for the action.
-                            PdfName nameVal = (PdfName)LockDict.Get(PdfName.ACTION);
+                            PdfName nameVal = (PdfName)LockDict.Get(PdfName.Action);
                             if (nameVal != null)
                             {
                                 //Include option specifies that the the fields to be LOCKED.
                                 if (nameVal.ToString() == "/Include")
                                 {
-                                    PdfArray fldListArray = (PdfArray)LockDict.Get(PdfName.FIELDS);
+                                    PdfArray fldListArray = (PdfArray)LockDict.Get(PdfName.Fields);
                                     if (fldListArray != null)
                                     {
                                         if (fldListArray.Size > 0)
@@ -774,7 +772,7 @@ namespace sytaNor
                                                 }
                                                 for (int i = 0; i < fldListArray.Size; i++)
                                                 {
-                                                    _stamper.AcroFields.SetFieldProperty(fldListArray[i].ToString(), "setfflags", AcroFields.FF_READ_ONLY, null);
+                                                    _stamper.AcroFields.SetFieldProperty(fldListArray[i].ToString(), "setfflags", PdfFormField.FF_READ_ONLY, null);
                                                 }
                                                 // The stamper must be closed before the stream is
                                                 // read, so that the incremental update is flushed;
@@ -790,7 +788,7 @@ namespace sytaNor
                                 //Exclude option specifies that all fields will NOT be locked except the mentioned fields in the LOCK property for the signature field.
                                 if (nameVal.ToString() == "/Exclude")
                                 {
-                                    PdfArray fldListArray = (PdfArray)LockDict.Get(PdfName.FIELDS);
+                                    PdfArray fldListArray = (PdfArray)LockDict.Get(PdfName.Fields);
                                     if (fldListArray != null)
                                     {
                                         //To have Lock option is under, atleast one field should be mentioned in the FIELDS property
@@ -847,7 +845,7 @@ namespace sytaNor
                                                     //Make all other field attribute as ReadOnly
                                                     if (!isFieldExclude)
                                                     {
-                                                        _stamper.AcroFields.SetFieldProperty(kvp.Key.ToString(), "setfflags", AcroFields.FF_READ_ONLY, null);
+                                                        _stamper.AcroFields.SetFieldProperty(kvp.Key.ToString(), "setfflags", PdfFormField.FF_READ_ONLY, null);
                                                     }
                                                 }
 
@@ -898,7 +896,7 @@ namespace sytaNor
                                         }
                                         foreach (KeyValuePair<String, AcroFields.Item> kvp in _reader.AcroFields.Fields)
                                         {
-                                            _stamper.AcroFields.SetFieldProperty(kvp.Key.ToString(), "setfflags", AcroFields.FF_READ_ONLY, null);
+                                            _stamper.AcroFields.SetFieldProperty(kvp.Key.ToString(), "setfflags", PdfFormField.FF_READ_ONLY, null);
                                         }
                                         if (_stamper != null) _stamper.Close();
                                         if (_reader != null) _reader.Close();
@@ -1014,15 +1012,15 @@ namespace sytaNor
                         PdfDictionary dicLeftWgt = null;
                         // Only the first merged value dictionary of each list field is checked.
                         dicLeftWgt = fsSigFld.GetValue(0);
-                        PdfNumber pdfNum = dicLeftWgt.GetAsNumber(PdfName.FF);
+                        PdfNumber pdfNum = dicLeftWgt.GetAsNumber(PdfName.Ff);
                         if (pdfNum == null)
                         {
-                            PdfDictionary parentDic = dicLeftWgt.GetAsDict(PdfName.PARENT);
+                            PdfDictionary parentDic = dicLeftWgt.GetAsDict(PdfName.Parent);
                             if (parentDic == null)
                             {
                                 continue;
                             }
-                            pdfNum = parentDic.GetAsNumber(PdfName.FF);
+                            pdfNum = parentDic.GetAsNumber(PdfName.Ff);
                             if (pdfNum != null)
                             {
                                 if ((pdfNum.IntValue & PdfFormField.FF_MULTISELECT) == PdfFormField.FF_MULTISELECT)

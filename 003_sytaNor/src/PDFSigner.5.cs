@@ -16,6 +16,7 @@ using System.Diagnostics;
 using System.Resources;
 using System.Reflection;
 using pDocDuoConfigurationData;
+using pDocDuoAutomaticOriginator;
 using log4net;
 
 namespace sytaNor
@@ -199,7 +200,7 @@ namespace sytaNor
                 AcroFields af = reader.AcroFields;
 
                 //Verifying the signature status.
-                PdfPKCS7 pkcs7 = af.VerifySignature(signatureFieldName);
+                PdfPkcs7 pkcs7 = af.VerifySignature(signatureFieldName);
                 //Out put will be either true or false as verify return bool.
                 bool verified = pkcs7.Verify();
                 //Saving the verified date.
@@ -447,7 +448,7 @@ namespace sytaNor
             try
             {
                 _lstMultiSelect = false;
-                IList<AcroFields.FieldPosition> lstpositions = acroFlds.GetFieldPositions(listBoxName);
+                IList<FieldPosition> lstpositions = FieldPosition.Of(acroFlds.GetFieldPositions(listBoxName));
                 if (lstpositions.Count > 0)
                 {
                     for (int position = 0; position < lstpositions.Count; position++)
@@ -475,21 +476,21 @@ namespace sytaNor
 
                                 if (lstboxdictionary != null)
                                 {
-                                    PdfNumber lstFF = lstboxdictionary.GetAsNumber(PdfName.FF);
+                                    PdfNumber lstFF = lstboxdictionary.GetAsNumber(PdfName.Ff);
                                     // When the widget has no /Ff flags, the flags and tooltip are
                                     // taken from the parent field dictionary, which holds them for
                                     // fields split into kids.
                                     if (lstFF == null)
                                     {
                                         PdfDictionary lstpardict;
-                                        lstpardict = lstboxdictionary.GetAsDict(PdfName.PARENT);
+                                        lstpardict = lstboxdictionary.GetAsDict(PdfName.Parent);
                                         if (lstpardict != null)
                                         {
                                             // _tabIndex only advances when flags come from a
                                             // parent, so widgets carrying their own /Ff reuse the
                                             // current tab index.
                                             _tabIndex++;
-                                            lstFF = lstpardict.GetAsNumber(PdfName.FF);
+                                            lstFF = lstpardict.GetAsNumber(PdfName.Ff);
                                             if (lstFF != null)
                                             {
                                                 if ((lstFF.IntValue & Constants.READONLYVALUE) == Constants.READONLYVALUE)
@@ -517,14 +518,14 @@ namespace sytaNor
                                         }
                                     }
 
-                                    PdfString lsttuName = lstboxdictionary.GetAsString(PdfName.TU);
+                                    PdfString lsttuName = lstboxdictionary.GetAsString(PdfName.Tu);
                                     if (lsttuName == null)
                                     {
                                         PdfDictionary lstpardict;
-                                        lstpardict = lstboxdictionary.GetAsDict(PdfName.PARENT);
+                                        lstpardict = lstboxdictionary.GetAsDict(PdfName.Parent);
                                         if (lstpardict != null)
                                         {
-                                            lsttuName = lstpardict.GetAsString(PdfName.TU);
+                                            lsttuName = lstpardict.GetAsString(PdfName.Tu);
                                             if (lsttuName != null)
                                             {
                                                 tuName = lsttuName.ToUnicodeString();
@@ -583,7 +584,7 @@ namespace sytaNor
                 // editable is declared outside the loop, so once one widget sets it, every later
                 // widget of the same field is also treated as editable.
                 bool editable = false;
-                IList<AcroFields.FieldPosition> lstpositions = acroFlds.GetFieldPositions(comboBoxName);
+                IList<FieldPosition> lstpositions = FieldPosition.Of(acroFlds.GetFieldPositions(comboBoxName));
                 if (lstpositions.Count > 0)
                 {
                     for (var position = 0; position < lstpositions.Count; position++)
@@ -606,15 +607,15 @@ namespace sytaNor
 
                                 if (cmboxdictionary != null)
                                 {
-                                    PdfNumber lstFF = cmboxdictionary.GetAsNumber(PdfName.FF);
+                                    PdfNumber lstFF = cmboxdictionary.GetAsNumber(PdfName.Ff);
                                     if (lstFF == null)
                                     {
                                         PdfDictionary lstpardict;
-                                        lstpardict = cmboxdictionary.GetAsDict(PdfName.PARENT);
+                                        lstpardict = cmboxdictionary.GetAsDict(PdfName.Parent);
                                         if (lstpardict != null)
                                         {
                                             _tabIndex++;
-                                            lstFF = lstpardict.GetAsNumber(PdfName.FF);
+                                            lstFF = lstpardict.GetAsNumber(PdfName.Ff);
                                             if (lstFF != null)
                                             {
                                                 if ((lstFF.IntValue & Constants.READONLYVALUE) == Constants.READONLYVALUE)
@@ -639,14 +640,14 @@ namespace sytaNor
                                             editable = true;
                                         }
                                     }
-                                    PdfString lsttuName = cmboxdictionary.GetAsString(PdfName.TU);
+                                    PdfString lsttuName = cmboxdictionary.GetAsString(PdfName.Tu);
                                     if (lsttuName == null)
                                     {
                                         PdfDictionary lstpardict;
-                                        lstpardict = cmboxdictionary.GetAsDict(PdfName.PARENT);
+                                        lstpardict = cmboxdictionary.GetAsDict(PdfName.Parent);
                                         if (lstpardict != null)
                                         {
-                                            lsttuName = lstpardict.GetAsString(PdfName.TU);
+                                            lsttuName = lstpardict.GetAsString(PdfName.Tu);
                                             if (lsttuName != null)
                                             {
                                                 tuName = lsttuName.ToUnicodeString();
@@ -782,7 +783,7 @@ namespace sytaNor
         {
             try
             {
-                IList<AcroFields.FieldPosition> positions = acroFlds.GetFieldPositions(checkBoxName);
+                IList<FieldPosition> positions = FieldPosition.Of(acroFlds.GetFieldPositions(checkBoxName));
                 int count = positions.Count;
                 if (count > 0)
                 {
@@ -807,7 +808,7 @@ namespace sytaNor
                             // widget index matches the position index.
                             if (pdfdictionary != null && System.Convert.ToInt32(_currentPageNumber + 1) == positions[i].page)
                             {
-                                PdfDictionary dic = pdfdictionary.GetAsDict(PdfName.AP).GetAsDict(PdfName.N);
+                                PdfDictionary dic = pdfdictionary.GetAsDict(PdfName.Ap).GetAsDict(PdfName.N);
                                 // The on-state is taken from whichever normal-appearance key is
                                 // not Off; with several such keys the last one wins.
                                 foreach (PdfName name in dic.Keys)
@@ -820,22 +821,22 @@ namespace sytaNor
                                         usedOnState = "/" + usedOnState;
                                     }
                                 }
-                                currentState = pdfdictionary.Get(PdfName.AS);
+                                currentState = pdfdictionary.Get(PdfName.As);
                                 if (currentState != null)
                                 {
                                     checkBoxState = currentState.ToString();
                                 }
 
-                                PdfNumber monPageFF = pdfdictionary.GetAsNumber(PdfName.FF);
+                                PdfNumber monPageFF = pdfdictionary.GetAsNumber(PdfName.Ff);
                                 if (monPageFF == null)
                                 {
                                     PdfDictionary pdfpardict;
-                                    pdfpardict = pdfdictionary.GetAsDict(PdfName.PARENT);
+                                    pdfpardict = pdfdictionary.GetAsDict(PdfName.Parent);
                                    
                                     if (pdfpardict != null)
                                     {
                                         _tabIndex++;
-                                        monPageFF = pdfpardict.GetAsNumber(PdfName.FF);
+                                        monPageFF = pdfpardict.GetAsNumber(PdfName.Ff);
                                         if (monPageFF != null)
                                         {
                                             if ((monPageFF.IntValue & Constants.READONLYVALUE) == Constants.READONLYVALUE)
@@ -855,14 +856,14 @@ namespace sytaNor
                                     }
                                 }
 
-                                PdfString pdftuName = pdfdictionary.GetAsString(PdfName.TU);
+                                PdfString pdftuName = pdfdictionary.GetAsString(PdfName.Tu);
                                 if (pdftuName == null)
                                 {
                                     PdfDictionary pdfpardict;
-                                    pdfpardict = pdfdictionary.GetAsDict(PdfName.PARENT);
+                                    pdfpardict = pdfdictionary.GetAsDict(PdfName.Parent);
                                     if (pdfpardict != null)
                                     {
-                                        pdftuName = pdfpardict.GetAsString(PdfName.TU);
+                                        pdftuName = pdfpardict.GetAsString(PdfName.Tu);
                                         if (pdftuName != null)
                                         {
                                             tuName = pdftuName.ToUnicodeString();
@@ -903,7 +904,7 @@ namespace sytaNor
                 // fieldValue, alignment and multiline are declared outside the loop, so a widget
                 // whose dictionary is missing reuses the previous widget's values.
                 string fieldValue = string.Empty;
-                IList<AcroFields.FieldPosition> lstpositions = acroFlds.GetFieldPositions(txtFldName);
+                IList<FieldPosition> lstpositions = FieldPosition.Of(acroFlds.GetFieldPositions(txtFldName));
                 if (lstpositions.Count > 0)
                 {
                     for (int position = 0; position < lstpositions.Count; position++)
@@ -957,11 +958,11 @@ namespace sytaNor
                                     }
                                 }
 
-                                PdfNumber txibdictionary = textboxdictionary.GetAsNumber(PdfName.FF);
+                                PdfNumber txibdictionary = textboxdictionary.GetAsNumber(PdfName.Ff);
                                 if (txibdictionary == null)
                                 {
                                     PdfDictionary txpardict;
-                                    txpardict = textboxdictionary.GetAsDict(PdfName.PARENT);
+                                    txpardict = textboxdictionary.GetAsDict(PdfName.Parent);
                                     if (txpardict != null)
                                     {
                                         pdfNumberQ = txpardict.GetAsNumber(PdfName.Q);
@@ -970,7 +971,7 @@ namespace sytaNor
                                             textAlignment = pdfNumberQ.IntValue;
                                         }
                                         _tabIndex++;
-                                        txibdictionary = txpardict.GetAsNumber(PdfName.FF);
+                                        txibdictionary = txpardict.GetAsNumber(PdfName.Ff);
                                         if (txibdictionary != null)
                                         {
                                             if ((txibdictionary.IntValue & Constants.READONLYVALUE) == Constants.READONLYVALUE)
@@ -995,14 +996,14 @@ namespace sytaNor
                                         fieldIsmultiline = true;
                                     }
                                 }
-                                PdfString txttuName = textboxdictionary.GetAsString(PdfName.TU);
+                                PdfString txttuName = textboxdictionary.GetAsString(PdfName.Tu);
                                 if (txttuName == null)
                                 {
                                     PdfDictionary txpardict;
-                                    txpardict = textboxdictionary.GetAsDict(PdfName.PARENT);
+                                    txpardict = textboxdictionary.GetAsDict(PdfName.Parent);
                                     if (txpardict != null)
                                     {
-                                        txttuName = txpardict.GetAsString(PdfName.TU);
+                                        txttuName = txpardict.GetAsString(PdfName.Tu);
                                         if (txttuName != null)
                                         {
                                             tuName = txttuName.ToUnicodeString();
@@ -1019,7 +1020,7 @@ namespace sytaNor
                                 // if one is present.
                                 if (string.IsNullOrEmpty(fieldValue))
                                 {
-                                    PdfString defaultValue = textboxdictionary.GetAsString(PdfName.DV);
+                                    PdfString defaultValue = textboxdictionary.GetAsString(PdfName.Dv);
                                     if (defaultValue != null)
                                     {
                                         fieldValue = defaultValue.ToUnicodeString();

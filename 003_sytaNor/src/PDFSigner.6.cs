@@ -12,12 +12,9 @@ namespace sytaNor
     using iTextSharp.text.pdf;
     using System.Xml;
     using System.Text.RegularExpressions;
-    using pDoc.SigEmbed;
-    using pDoc.SigCapture;
     using AxWMPLib;
     using WMPLib;
     using System.Management;
-    using TopazCapture;
     using log4net;
     using log4net.Config;
     using pDocDuoConfigurationData;
@@ -38,7 +35,7 @@ namespace sytaNor
                 // start from the top level and try and read all the widgets (kids) - warning they could have names and attributes
                 // and partial names , for example base_Option_Payment[0].lbl_Card_Type[0].Ref_CardType[0].Radio_CheckingAccount[1]
                 // will be "expanded" to get the full radio (leaf nodes)
-                IList<AcroFields.FieldPosition> widgetFieldPosition = acroFlds.GetFieldPositions(radioButtonName);
+                IList<FieldPosition> widgetFieldPosition = FieldPosition.Of(acroFlds.GetFieldPositions(radioButtonName));
                 if (widgetFieldPosition.Count > 0)
                 {
 
@@ -64,7 +61,7 @@ namespace sytaNor
                                 // This assumes every widget has an /AP dictionary with /N. If
                                 // either is missing, the call throws and the outer catch shows an
                                 // error box.
-                                PdfDictionary ap = widgetDict.GetAsDict(PdfName.AP).GetAsDict(PdfName.N);
+                                PdfDictionary ap = widgetDict.GetAsDict(PdfName.Ap).GetAsDict(PdfName.N);
 
                                 // Each non-Off appearance key becomes the on state, so if there
                                 // are several, the last one wins. A widget with only /Off keeps
@@ -86,7 +83,7 @@ namespace sytaNor
                                 // /AS holds the current appearance state, for example "/Off" or
                                 // the on name. A missing /AS leaves it empty, which is read as
                                 // unchecked.
-                                pdfObject = widgetDict.Get(PdfName.AS);
+                                pdfObject = widgetDict.Get(PdfName.As);
                                 if (pdfObject != null)
                                 {
                                     currentState = pdfObject.ToString();
@@ -95,7 +92,7 @@ namespace sytaNor
                                 {
                                     string exportValue = string.Empty;
                                     PdfDictionary formFieldDictParent = null;
-                                    formFieldDictParent = widgetDict.GetAsDict(PdfName.PARENT);
+                                    formFieldDictParent = widgetDict.GetAsDict(PdfName.Parent);
 
                                     // In XFA forms, a numeric on state such as "/2" is an index
                                     // into /Opt. It is looked up on the parent first, then on the
@@ -110,7 +107,7 @@ namespace sytaNor
                                                 int number;
                                                 if (int.TryParse(onState.Substring(1), out number))
                                                 {
-                                                    PdfArray optArray = formFieldDictParent.GetAsArray(PdfName.OPT);
+                                                    PdfArray optArray = formFieldDictParent.GetAsArray(PdfName.Opt);
                                                     if (optArray != null)
                                                     {
                                                         // The index is not checked against the array length.
@@ -121,7 +118,7 @@ namespace sytaNor
                                                     }
                                                     else
                                                     {
-                                                        PdfArray optArrayChild = widgetDict.GetAsArray(PdfName.OPT);
+                                                        PdfArray optArrayChild = widgetDict.GetAsArray(PdfName.Opt);
                                                         if (optArrayChild != null)
                                                         {
                                                             exportValue = optArrayChild[Convert.ToInt32(onState.Substring(1))].ToString();
@@ -150,16 +147,16 @@ namespace sytaNor
                                         // The tooltip and flags come from the parent field when
                                         // there is one, since the kids carry only widget data.
                                         // Otherwise they come from the widget itself.
-                                        formFieldDictParent = widgetDict.GetAsDict(PdfName.PARENT);
+                                        formFieldDictParent = widgetDict.GetAsDict(PdfName.Parent);
                                         if (formFieldDictParent != null)
                                         {
-                                            PdfString tempString = formFieldDictParent.GetAsString(PdfName.TU);
+                                            PdfString tempString = formFieldDictParent.GetAsString(PdfName.Tu);
                                             if (tempString != null)
                                             {
                                                 toolTip = tempString.ToUnicodeString();
                                             }
 
-                                            PdfNumber p = formFieldDictParent.GetAsNumber(PdfName.FF);
+                                            PdfNumber p = formFieldDictParent.GetAsNumber(PdfName.Ff);
                                             if (p != null)
                                             {
                                                 if ((p.IntValue & PdfFormField.FF_READ_ONLY) == PdfFormField.FF_READ_ONLY)
@@ -178,7 +175,7 @@ namespace sytaNor
                                             }
                                             else
                                             {
-                                                PdfNumber p1 = widgetDict.GetAsNumber(PdfName.FF);
+                                                PdfNumber p1 = widgetDict.GetAsNumber(PdfName.Ff);
                                                 if (p1 != null)
                                                 {
                                                     if ((p1.IntValue & PdfFormField.FF_READ_ONLY) == PdfFormField.FF_READ_ONLY)
@@ -202,12 +199,12 @@ namespace sytaNor
 
                                         else
                                         {
-                                            PdfString tempString = widgetDict.GetAsString(PdfName.TU);
+                                            PdfString tempString = widgetDict.GetAsString(PdfName.Tu);
                                             if (tempString != null)
                                             {
                                                 toolTip = tempString.ToUnicodeString();
                                             }
-                                            PdfNumber p = widgetDict.GetAsNumber(PdfName.FF);
+                                            PdfNumber p = widgetDict.GetAsNumber(PdfName.Ff);
                                             if (p != null)
                                             {
                                                 if ((p.IntValue & PdfFormField.FF_READ_ONLY) == PdfFormField.FF_READ_ONLY)
@@ -233,13 +230,13 @@ namespace sytaNor
                                     else if (formFieldDictParent != null)
                                     {
                                         #region RadioGroup
-                                        PdfString tempString = formFieldDictParent.GetAsString(PdfName.TU);
+                                        PdfString tempString = formFieldDictParent.GetAsString(PdfName.Tu);
                                         if (tempString != null)
                                         {
                                             toolTip = tempString.ToUnicodeString();
                                         }
 
-                                        PdfNumber p = formFieldDictParent.GetAsNumber(PdfName.FF);
+                                        PdfNumber p = formFieldDictParent.GetAsNumber(PdfName.Ff);
                                         if (p != null)
                                         {
                                             if ((p.IntValue & PdfFormField.FF_READ_ONLY) == PdfFormField.FF_READ_ONLY)
@@ -263,12 +260,12 @@ namespace sytaNor
                                     else
                                     {
                                         #region RadioGroup Child
-                                        PdfString tempString = widgetDict.GetAsString(PdfName.TU);
+                                        PdfString tempString = widgetDict.GetAsString(PdfName.Tu);
                                         if (tempString != null)
                                         {
                                             toolTip = tempString.ToUnicodeString();
                                         }
-                                        PdfNumber p = widgetDict.GetAsNumber(PdfName.FF);
+                                        PdfNumber p = widgetDict.GetAsNumber(PdfName.Ff);
                                         if (p != null)
                                         {
                                             if ((p.IntValue & PdfFormField.FF_READ_ONLY) == PdfFormField.FF_READ_ONLY)

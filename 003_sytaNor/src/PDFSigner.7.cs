@@ -14,7 +14,6 @@ using System.Windows.Forms;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using iTextSharp.text.pdf.parser;
 using iTextSharp.text.pdf.security;
 
 
@@ -94,7 +93,7 @@ namespace sytaNor
                     float pageHeight = psize.Top - psize.Bottom;
                     float pageWidth = psize.Right - psize.Left;
 
-                    PdfArray annots = page.GetAsArray(PdfName.ANNOTS);
+                    PdfArray annots = page.GetAsArray(PdfName.Annots);
 
                     // With no annotations on the page there is nothing to match. The stamper
                     // output is discarded, the file on disk is not rewritten, and false is
@@ -114,9 +113,9 @@ namespace sytaNor
                     foreach (PdfObject a in annots.ArrayList)
                     {
                         PdfDictionary annotDIct = (PdfDictionary)PdfReader.GetPdfObject(a);
-                        if (((PdfName)annotDIct.Get(PdfName.SUBTYPE)).Equals(PdfName.FREETEXT))
+                        if (((PdfName)annotDIct.Get(PdfName.Subtype)).Equals(PdfName.Freetext))
                         {
-                            PdfString cDate = annotDIct.GetAsString(PdfName.CREATIONDATE);
+                            PdfString cDate = annotDIct.GetAsString(PdfName.Creationdate);
                             string creationDate1 = String.Empty;
                             if (cDate != null)
                             {
@@ -130,14 +129,14 @@ namespace sytaNor
                             {
                                 //Create audit Record for TextAnnot
 
-                                string oldComment = Convert.ToString(annotDIct.GetAsString(PdfName.CONTENTS));
+                                string oldComment = Convert.ToString(annotDIct.GetAsString(PdfName.Contents));
                                 // An audit entry is written only when the comment text actually
                                 // changed. The PDF is rewritten either way.
                                 if (oldComment.ToString() != content)
                                     this.CreateAuditRecord(PageLevelEvents.TextAnnotationChange, "TextComment", oldComment, content.ToString());
                                 //Inner Content
                                 string newContent = content.Replace("\r\n", "\r");
-                                annotDIct.Put(PdfName.CONTENTS, new PdfString(newContent, "UnicodeBig"));
+                                annotDIct.Put(PdfName.Contents, new PdfString(newContent, "UnicodeBig"));
 
                                 //Page-RC content Reset   
                                 #region
@@ -147,7 +146,7 @@ namespace sytaNor
                                 string fStyle = String.Empty;
                                 string fUnderline = String.Empty;
                                 string fStrikethru=String.Empty;
-                                PdfString ds = (PdfString)annotDIct.Get(PdfName.DS);
+                                PdfString ds = (PdfString)annotDIct.Get(PdfName.Ds);
 
                                 if (ds != null)
                                 {
@@ -418,7 +417,7 @@ namespace sytaNor
                                 }
                                 // The new RECT is stored before the appearance is built, and the
                                 // appearance uses the same annotRect1.
-                                annotDIct.Put(PdfName.RECT, new PdfRectangle(annotRect1));
+                                annotDIct.Put(PdfName.Rect, new PdfRectangle(annotRect1));
 
                                 // '&' must be escaped first. Escaping it after '<' and '>' would
                                 // turn "&lt;" into "&amp;lt;".
@@ -429,7 +428,7 @@ namespace sytaNor
                                 // paragraph separator when the rich text is built.
                                 content = content.Replace("\r\n", "&#13;");
 
-                                PdfString rcContentInfo = (PdfString)annotDIct.Get(PdfName.RC);
+                                PdfString rcContentInfo = (PdfString)annotDIct.Get(PdfName.Rc);
                                 string newRcContent = string.Empty;
 
                                 if (rcContentInfo != null)
@@ -493,7 +492,7 @@ namespace sytaNor
 
                                 // RC and CONTENTS are written as UTF-16 ("UnicodeBig") so
                                 // non-ASCII text survives.
-                                annotDIct.Put(PdfName.RC, new PdfString(newRcContent, "UnicodeBig")); //Page-RC
+                                annotDIct.Put(PdfName.Rc, new PdfString(newRcContent, "UnicodeBig")); //Page-RC
 
                                 //AP 
                                 Color cc = System.Drawing.ColorTranslator.FromHtml("#" + fColor);
@@ -555,7 +554,7 @@ namespace sytaNor
                                 // font size, so the leading equals the font size.
                                 if (rotation == 0)
                                 {
-                                    tp.ConcatCTM(1, 0, 0, 1, 0, 0);
+                                    tp.ConcatCtm(1, 0, 0, 1, 0, 0);
                                     string[] tmpText = newContent.Split('\r');
                                     for (int arin = 0; arin < tmpText.Length; arin++)
                                     {
@@ -577,7 +576,7 @@ namespace sytaNor
                                     // Rotates the text space 90 degrees so the text reads upright
                                     // on a page shown rotated by 90. The start point is given in
                                     // the rotated axes.
-                                    tp.ConcatCTM(0, 1, -1, 0, 0, 0);
+                                    tp.ConcatCtm(0, 1, -1, 0, 0, 0);
                                     string[] tmpText = newContent.Split('\r');
 
                                     for (int arin = 0; arin < tmpText.Length; arin++)
@@ -598,7 +597,7 @@ namespace sytaNor
                                 {
                                     // A 180-degree rotation negates both axes, so the start
                                     // position is given with negated coordinates.
-                                    tp.ConcatCTM(-1, 0, 0, -1, 0, 0);
+                                    tp.ConcatCtm(-1, 0, 0, -1, 0, 0);
                                     string[] tmpText = newContent.Split('\r');
                                     for (int arin = 0; arin < tmpText.Length; arin++)
                                     {
@@ -619,7 +618,7 @@ namespace sytaNor
                                 {
                                     // Rotates the text space 270 degrees to match the page
                                     // rotation, with the start point in the rotated axes.
-                                    tp.ConcatCTM(0, -1, 1, 0, 0, 0);
+                                    tp.ConcatCtm(0, -1, 1, 0, 0, 0);
                                     string[] tmpText = newContent.Split('\r');
                                     for (int arin = 0; arin < tmpText.Length; arin++)
                                     {
@@ -641,14 +640,14 @@ namespace sytaNor
 
                                 // An existing AP dictionary is reused so any other entries it
                                 // holds are kept. Only the normal appearance /N is replaced.
-                                PdfDictionary formType = (PdfDictionary)annotDIct.Get(PdfName.AP);
+                                PdfDictionary formType = (PdfDictionary)annotDIct.Get(PdfName.Ap);
                                 if (formType == null)
                                 {
                                     formType = new PdfDictionary();
                                 }
                                 // Register the appearance stream with the "/N" key as PdfTemplate
                                 formType.Put(PdfName.N, tp.IndirectReference);
-                                annotDIct.Put(PdfName.AP, formType);
+                                annotDIct.Put(PdfName.Ap, formType);
                                 // Only the first matching annotation is updated. Any later
                                 // annotation with the same creation date is left untouched.
                                 break;
@@ -893,7 +892,7 @@ namespace sytaNor
             {
                 // Only widgets on the page currently shown are checked. Page numbers in field
                 // positions count from one.
-                IList<AcroFields.FieldPosition> fp = reader.AcroFields.GetFieldPositions(signFldName);
+                IList<FieldPosition> fp = FieldPosition.Of(reader.AcroFields.GetFieldPositions(signFldName));
                 if (fp.Count > 0)
                 {
                     for (int i = 0; i < fp.Count; i++)
@@ -917,7 +916,7 @@ namespace sytaNor
                                 }
                                 if (merged != null)
                                 {
-                                    PdfNumber ff = merged.GetAsNumber(PdfName.FF);
+                                    PdfNumber ff = merged.GetAsNumber(PdfName.Ff);
                                     // True when bit 1 (read-only) of the field flags is set. A
                                     // missing FF counts as writable.
                                     if (ff != null && (ff.IntValue & PdfFormField.FF_READ_ONLY) == PdfFormField.FF_READ_ONLY)

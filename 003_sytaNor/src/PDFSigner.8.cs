@@ -54,7 +54,7 @@ namespace sytaNor
                 AcroFields af = _reader.AcroFields;
                 // GetBlankSignatureNames lists only signature fields that carry no signature yet,
                 // so signed fields are never painted over.
-                List<string> list = af.GetBlankSignatureNames();
+                IList<string> list = af.GetBlankSignatureNames();
 
                 // With no blank signature fields nothing is drawn, and the reader is still closed
                 // below.
@@ -76,7 +76,7 @@ namespace sytaNor
                     }
                     for (int k = 0; k < list.Count; k++)
                     {
-                        IList<AcroFields.FieldPosition> fieldPositions = af.GetFieldPositions(list[k].ToString());
+                        IList<FieldPosition> fieldPositions = FieldPosition.Of(af.GetFieldPositions(list[k].ToString()));
                         // A field with no widget has no position and is skipped. Only the first
                         // widget is used when a field appears more than once.
                         if (fieldPositions.Count > 0)
@@ -667,9 +667,10 @@ namespace sytaNor
 
         /// <summary>
         /// Copies the machine's manufacturer and model from WMI into the stored registry values. If
-        /// more than one row comes back, the last one wins.
+        /// more than one row comes back, the last one wins. Returns false when it failed and has
+        /// ended the session.
         /// </summary>
-        private void SetSystemInformation()
+        private bool SetSystemInformation()
         {
             try
             {
@@ -689,6 +690,7 @@ namespace sytaNor
                 dict["Manufacturer Name"] = Manufacturer;
                 dict["Model Name"] = Model;
                 objUpdateRegistry.SetRegistryValues(dict);
+                return true;
             }
             catch (Exception ex)
             {
@@ -700,6 +702,7 @@ namespace sytaNor
                 // set) and the home screen is shown.
                 SendPDFToSocketApp((int)Messages.Cancel, true);
                 StartHomeScreen();
+                return false;
             }
         }
 
@@ -760,7 +763,7 @@ namespace sytaNor
                                 // the caller can reopen the file.
                                 if (_formDirty)
                                 {
-                                    if (!String.IsNullOrEmpty(_openPwd))
+                                    if (_secureWithOpenPwd)
                                     {
                                         arrToWrite = Encoding.UTF8.GetBytes("DONE" + "~" + _openPwd);
                                     }
@@ -771,7 +774,7 @@ namespace sytaNor
                                 }
                                 else
                                 {
-                                    if (!String.IsNullOrEmpty(_openPwd))
+                                    if (_secureWithOpenPwd)
                                     {
                                         arrToWrite = Encoding.UTF8.GetBytes("FORMUNCHANGED" + "~" + _openPwd);
                                     }

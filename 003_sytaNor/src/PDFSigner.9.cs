@@ -841,12 +841,12 @@ namespace sytaNor
                             mAnn.Put(PdfName.TYPE, new PdfName("Annot"));
                             mAnn.Rotate = pageRotation; // added to maintain the rotation of the page view
 
-                            mAnn.Put(PdfName.SUBTYPE, new PdfName("Ink"));
-                            mAnn.Put(PdfName.CREATIONDATE, new PdfString(currentSystemTime.ToString(), "UnicodeBig"));
+                            mAnn.Put(PdfName.Subtype, new PdfName("Ink"));
+                            mAnn.Put(PdfName.Creationdate, new PdfString(currentSystemTime.ToString(), "UnicodeBig"));
                             mAnn.BorderStyle = new PdfBorderDictionary(_pencilWidth, PdfBorderDictionary.STYLE_SOLID);
                             mAnn.Popup = new PdfAnnotation(_stamper.Writer, actualMaximumPageSize);
                             mAnn.Put(PdfName.T, new PdfString("PencilTool", "UnicodeBig"));
-                            mAnn.Put(PdfName.NM, new PdfString("PDocSigner_" + DateTime.Now, "UnicodeBig"));
+                            mAnn.Put(PdfName.Nm, new PdfString("PDocSigner_" + DateTime.Now, "UnicodeBig"));
                             mAnn.Color = new BaseColor(_pencilColor);
                             mAnn.Flags = PdfAnnotation.FLAGS_PRINT;
 
@@ -856,23 +856,23 @@ namespace sytaNor
                             var writeCursiveTxt = new PdfStream(_encoding.GetBytes(content));
 
                             var pdfRectangle = new PdfRectangle(llx, lly, urx, ury);
-                            writeCursiveTxt.Put(PdfName.BBOX, pdfRectangle);
+                            writeCursiveTxt.Put(PdfName.Bbox, pdfRectangle);
                             writeCursiveTxt.Put(PdfName.TYPE, new PdfName("XObject"));
-                            writeCursiveTxt.Put(PdfName.SUBTYPE, new PdfName("Form"));
+                            writeCursiveTxt.Put(PdfName.Subtype, new PdfName("Form"));
 
                             var dict = new PdfDictionary();
-                            dict.Put(PdfName.PROCSET, new PdfLiteral("[/PDF]"));
+                            dict.Put(PdfName.Procset, new PdfLiteral("[/PDF]"));
 
-                            writeCursiveTxt.Put(PdfName.RESOURCES, dict);
-                            writeCursiveTxt.Put(PdfName.MATRIX, new PdfArray(new float[] { 1, 0, 0, 1, -llx, -lly }));
-                            writeCursiveTxt.Put(PdfName.FORMTYPE, new PdfNumber(1));
+                            writeCursiveTxt.Put(PdfName.Resources, dict);
+                            writeCursiveTxt.Put(PdfName.Matrix, new PdfArray(new float[] { 1, 0, 0, 1, -llx, -lly }));
+                            writeCursiveTxt.Put(PdfName.Formtype, new PdfNumber(1));
 
                             var indirectReference = _stamper.Writer.AddToBody(writeCursiveTxt).IndirectReference;
 
                             var dic = new PdfDictionary();
                             dic.Put(PdfName.N, indirectReference);
 
-                            mAnn.Put(PdfName.AP, dic);
+                            mAnn.Put(PdfName.Ap, dic);
 
                             _stamper.AddAnnotation(mAnn, _currentPageNumber + 1);
                         }

@@ -6,8 +6,6 @@ using System.Drawing.Imaging;
 using System.Xml;
 using System.IO;
 using System.Management;
-using SigSdk = Topaz.SigSdk;
-using pDocSigSdk = Topaz.pDocSigSdk;
 using System.Linq;
 using Microsoft.Win32;
 using pDocDuoConfigurationData;
@@ -130,7 +128,7 @@ namespace sytaNor
                 }
                 // Any other non-empty status is treated as an error message for the user before
                 // the application exits.
-                if (!string.IsNullOrEmpty(returnStatus) && returnStatus != "0")
+                if (!string.IsNullOrEmpty(returnStatus) && returnStatus != "0" && returnStatus != "1")
                 {
                     MessageBox.Show(returnStatus, _caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     this.Close();
@@ -322,7 +320,7 @@ namespace sytaNor
                     _screenDPIY = graphics.DpiY;
                 }
 
-                lblCopyright.Visible = false;
+                lblCopryRight.Visible = false;
 
                 pnlDefaultScreen.Width = this.Width;
                 // Leaves room for the corner logo plus an 8 px gap. For example, a 600 px form
@@ -446,7 +444,12 @@ namespace sytaNor
                             picBoxLogo.Height = pnlDefaultScreen.Height - 5;
                         }
                         //To set the images based on the timing.
-                        SelectImageFldPath();
+                        // Anything but the folder used (a missing folder, no images) is the status.
+                        string imageStatus = SelectImageFldPath();
+                        if (imageStatus != _imageFolderPath)
+                        {
+                            return imageStatus;
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -487,7 +490,7 @@ namespace sytaNor
                             {
                                 // Only the first file found is played, and it loops. Other videos
                                 // in the folder are not queued.
-                                axWindowsMediaPlayer1.URL = dir + "\\" + files[0].ToString();
+                                axWindowsMediaPlayer1.URL = dir + "\\" + files[0].Name;
                                 axWindowsMediaPlayer1.settings.setMode("loop", true);
                                 axWindowsMediaPlayer1.stretchToFit = true;
                             }
@@ -867,7 +870,7 @@ namespace sytaNor
                 // Expects exactly one file. Any other count does nothing.
                 if (files.Count() == 1)
                 {
-                    Image i = Image.FromFile(_imageFolderPath + @"\" + files[0]);
+                    Image i = Image.FromFile(files[0].FullName);
                     // The image is copied into a new bitmap 8 px narrower than the form, at the
                     // picture box height. The original can then be disposed so the file is not
                     // held open.
@@ -903,11 +906,11 @@ namespace sytaNor
                     {
                         // Only the file names are stored. NextImage rebuilds each path from
                         // _imageFolderPath.
-                        _images.Add(files[i].ToString());
+                        _images.Add(files[i].Name);
                     }
                     // The first image is shown at once, so the screen is not blank until the first
                     // timer tick.
-                    Image i1 = Image.FromFile(_imageFolderPath + @"\" + files[0]);
+                    Image i1 = Image.FromFile(files[0].FullName);
                     var size = new System.Drawing.Size(this.Width - 8, picBoxLogo.Height);
                     var newbmp = new Bitmap(i1, size);
                     i1.Dispose(); 
@@ -1103,13 +1106,15 @@ namespace sytaNor
         {
             try
             {
-                FileStream stream = File.OpenRead(path);
-                // Each call opens a new FileStream on the image file.
-                System.Drawing.Image.FromStream(stream);
-                picBoxLogo.Left = 0;
-                picBoxLogo.Top = 0;
-                // Scaled to the same size SingleImage uses, 8 px narrower than the form.
-                picBoxLogo.Image = this.resizeImage(System.Drawing.Image.FromStream(stream), new System.Drawing.Size(this.Width - 8, picBoxLogo.Height));
+                // Each call opens the image file once and closes it after the resized copy is made.
+                using (FileStream stream = File.OpenRead(path))
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                {
+                    picBoxLogo.Left = 0;
+                    picBoxLogo.Top = 0;
+                    // Scaled to the same size SingleImage uses, 8 px narrower than the form.
+                    picBoxLogo.Image = this.resizeImage(image, new System.Drawing.Size(this.Width - 8, picBoxLogo.Height));
+                }
             }
             catch (Exception ex)
             {

@@ -9,23 +9,19 @@ using System.Threading;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using log4net;
-using sytaNor.Resources;
-using ixsaLia.SigCapture;
-using ixsaLia.SigEmbed;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using iTextSharp.text.pdf.security;
 using System.Linq;
-using System.Diagnostics.Eventing.Reader;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.IO.Pipes;
 using System.Globalization;
-using Topaz;
 using ceTe.DynamicPDF.Rasterizer;
 using System.Net.Sockets;
 using System.Management;
-using SignUtil;
+using SigUtil;
+using Utilities = SigUtil.Utilities;
 
 namespace sytaNor
 {
@@ -78,11 +74,11 @@ namespace sytaNor
             {
                 if (log.IsDebugEnabled)
                 {
-                    log.Debug("********* IXSALIA SIGNER DUO TD STARTED ********");
+                    log.Debug("********* PDOC SIGNER DUO TD STARTED ********");
                 }
                 _tabIndex = 0;
-                _caption = "ixsaLia Signer Duo TD";
-                _productMode = "ixsaLia Signer Duo";
+                _caption = "pDoc Signer Duo TD";
+                _productMode = "pDoc Signer Duo";
 
                 InitializeComponent();
                 _reader = null;
@@ -118,8 +114,13 @@ namespace sytaNor
                     log.Debug("In PDFSigner_Load");
                 }
                 //5.1.74_1,5.1.75_2-Start
-                _pipeServer = new NamedPipeServerStream("ixsaLiaNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
-                _pipeServer.BeginWaitForConnection(new AsyncCallback(WaitForConnectionCallBack), _pipeServer);
+                // The listener is created once; after each message WaitForConnectionCallBack
+                // listens again.
+                if (_pipeServer == null)
+                {
+                    _pipeServer = new NamedPipeServerStream("pDocNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                    _pipeServer.BeginWaitForConnection(new AsyncCallback(WaitForConnectionCallBack), _pipeServer);
+                }
                 //5.1.74_1,5.1.75_2-End
                 _err_msg_exception = _caption + " is unable to complete this operation. The problem is ";
 
@@ -416,7 +417,11 @@ namespace sytaNor
             {
                 foreach (Process p in Process.GetProcessesByName("sytaNor"))
                 {
-                    p.Kill();
+                    // Other signer instances only; this one ends on its own as the form closes.
+                    if (p.Id != Process.GetCurrentProcess().Id)
+                    {
+                        p.Kill();
+                    }
                 }
             }
         }
@@ -425,6 +430,7 @@ namespace sytaNor
         //5.1.74_1,5.1.75_2-Start
         private void WaitForConnectionCallBack(IAsyncResult iar)
         {
+            bool received = false;
             try
             {//5.1.94.24529 Start
                 if (_pipeServer == null)
@@ -440,13 +446,18 @@ namespace sytaNor
                 NamedPipeServerStream pipeServer = (NamedPipeServerStream)iar.AsyncState;
                 // End waiting for the connection
                 pipeServer.EndWaitForConnection(iar);
+                received = true;
 
                 //5.1.102.3_4(25859)_2
                 byte[] buffer = new byte[800];
 
+                // The originator closes its end after writing, so the message is read to the end.
                 MemoryStream ms = new MemoryStream();
-                int bytesRead = pipeServer.Read(buffer, 0, buffer.Length);                
-                ms.Write(buffer, 0, bytesRead);
+                int bytesRead;
+                while ((bytesRead = pipeServer.Read(buffer, 0, buffer.Length)) > 0)
+                {
+                    ms.Write(buffer, 0, bytesRead);
+                }
 
                 System.Threading.Thread.Sleep(500);
 
@@ -514,7 +525,7 @@ namespace sytaNor
                             }
                             if (!_pipeServer.IsConnected)
                             {
-                                _pipeServer = new NamedPipeServerStream("ixsaLiaNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                                _pipeServer = new NamedPipeServerStream("pDocNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                                 _pipeServer.BeginWaitForConnection(new AsyncCallback(WaitForConnectionCallBack), _pipeServer);
                             }
                             SendPDFToSocketApp(5, false);
@@ -529,7 +540,7 @@ namespace sytaNor
                                 if (_reader.AcroFields.GetBlankSignatureNames().Count > 0)
                                 {
                                     int count = 0;
-                                    List<string> blankSigFields = _reader.AcroFields.GetBlankSignatureNames();
+                                    IList<string> blankSigFields = _reader.AcroFields.GetBlankSignatureNames();
                                     for (int i = 0; i < blankSigFields.Count; i++)
                                     {
                                         //If readonly fails and signed
@@ -540,22 +551,22 @@ namespace sytaNor
                                     }                                    
                                     if (count > 0)
                                     {
-                                        ShowUnSignedMessage();
+                                        Invoke(new MethodInvoker(ShowUnSignedMessage));
                                     }
                                     else
                                     {
-                                        ShowConfirmationMessage();
+                                        Invoke(new MethodInvoker(ShowConfirmationMessage));
                                     }                                    
                                 }
                                 else
                                 {
-                                    ShowConfirmationMessage();
+                                    Invoke(new MethodInvoker(ShowConfirmationMessage));
                                 }
                                 //5.3.73_1 -Finishing current signing doesn't allow cancel button - End
                             }
                             else
                             {
-                                ShowConfirmationMessage();
+                                Invoke(new MethodInvoker(ShowConfirmationMessage));
                             }
                         }
                     }
@@ -574,7 +585,7 @@ namespace sytaNor
                             }
                             if (!_pipeServer.IsConnected)
                             {
-                                _pipeServer = new NamedPipeServerStream("ixsaLiaNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                                _pipeServer = new NamedPipeServerStream("pDocNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                                 _pipeServer.BeginWaitForConnection(new AsyncCallback(WaitForConnectionCallBack), _pipeServer);
                             }
                             SendPDFToSocketApp(5, false);
@@ -606,7 +617,7 @@ namespace sytaNor
                     }
                     if (!_pipeServer.IsConnected)
                     {
-                        _pipeServer = new NamedPipeServerStream("ixsaLiaNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                        _pipeServer = new NamedPipeServerStream("pDocNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                         _pipeServer.BeginWaitForConnection(new AsyncCallback(WaitForConnectionCallBack), _pipeServer);
                     }
                     if (this.IsHandleCreated)
@@ -647,7 +658,7 @@ namespace sytaNor
                         }
                         if (!_pipeServer.IsConnected)
                         {
-                            _pipeServer = new NamedPipeServerStream("ixsaLiaNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                            _pipeServer = new NamedPipeServerStream("pDocNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                             _pipeServer.BeginWaitForConnection(new AsyncCallback(WaitForConnectionCallBack), _pipeServer);
                         }
                         SendPDFToSocketApp(3, false);
@@ -680,7 +691,7 @@ namespace sytaNor
                             if (_reader.AcroFields.GetBlankSignatureNames().Count > 0)
                             {
                                 int count = 0;
-                                List<string> blankSigFields = _reader.AcroFields.GetBlankSignatureNames();
+                                IList<string> blankSigFields = _reader.AcroFields.GetBlankSignatureNames();
                                 for (int i = 0; i < blankSigFields.Count; i++)
                                 {
                                     //If readonly fails and signed
@@ -691,7 +702,7 @@ namespace sytaNor
                                 }
                                 if (count > 0)
                                 {
-                                   ShowUnSignedMessage();
+                                   Invoke(new MethodInvoker(ShowUnSignedMessage));
                                     if (this.IsHandleCreated)
                                     {
                                         if (this.InvokeRequired)
@@ -713,18 +724,18 @@ namespace sytaNor
                                 }
                                 else
                                 {
-                                    SaveSignedPDFDocument();
+                                    Invoke(new MethodInvoker(SaveSignedPDFDocument));
                                 }
                                 //5.3.73_1 -Finishing current signing doesn't allow cancel button - End
                             }
                             else
                             {
-                                SaveSignedPDFDocument();
+                                Invoke(new MethodInvoker(SaveSignedPDFDocument));
                             }
                         }
                         else
                         {
-                            SaveSignedPDFDocument();
+                            Invoke(new MethodInvoker(SaveSignedPDFDocument));
                         }
                     }
                 }
@@ -738,7 +749,7 @@ namespace sytaNor
                     _timer = null;
                     if (!_pipeServer.IsConnected)
                     {
-                        _pipeServer = new NamedPipeServerStream("ixsaLiaNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                        _pipeServer = new NamedPipeServerStream("pDocNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                         _pipeServer.BeginWaitForConnection(new AsyncCallback(WaitForConnectionCallBack), _pipeServer);
                     }
                     SendPDFToSocketApp(6, false);
@@ -842,6 +853,16 @@ namespace sytaNor
                 }
                 return;
             }
+            finally
+            {
+                // After a message, listens for the next one unless a branch above already did:
+                // after an empty or invalid message and after an exception too.
+                if (received && _pipeServer == iar.AsyncState)
+                {
+                    _pipeServer = new NamedPipeServerStream("pDocNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                    _pipeServer.BeginWaitForConnection(new AsyncCallback(WaitForConnectionCallBack), _pipeServer);
+                }
+            }
         }
         //5.1.74_1,5.1.75_2-End
         private void AsyncSend(IAsyncResult iar)
@@ -880,7 +901,7 @@ namespace sytaNor
                 }
                 if (!_pipeServer.IsConnected)
                 {
-                    _pipeServer = new NamedPipeServerStream("ixsaLiaNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
+                    _pipeServer = new NamedPipeServerStream("pDocNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                     _pipeServer.BeginWaitForConnection(new AsyncCallback(WaitForConnectionCallBack), _pipeServer);
                 }
                 SendPDFToSocketApp(4, false);

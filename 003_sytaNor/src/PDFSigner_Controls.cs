@@ -1,4 +1,3 @@
-using NorteNor.SigCapture;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using log4net;
@@ -12,10 +11,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using SysImg = System.Drawing.Image;
 using ceTe.DynamicPDF.Rasterizer;
-using NorteNor.PDFSigning;
-using NorteNor.RtfGeneration;
-using NorteNor.Silverlight.SignatureCaptureControl;
-using NorteNor.Silverlight;
 using System.Linq;
 
 namespace sytaNor
@@ -658,7 +653,7 @@ namespace sytaNor
 
                     // The XFA name-to-node map is read once here and used to find the on and off
                     // values of check boxes.
-                    Dictionary<string, XmlNode> name2nodepairs = null;
+                    IDictionary<string, XmlNode> name2nodepairs = null;
                     if (_XFAPresent
                         && null != ((iTextSharp.text.pdf.XfaForm.Xml2Som)_xfaform.TemplateSom).Name2Node)
                     {
@@ -783,7 +778,7 @@ namespace sytaNor
         /// <summary>
         /// Method to get the proper value of checkbox based on the number of checkboxes with the same name
         /// </summary>
-        private string ProcessCheckBoxesWithName(PdfStamper _stamper, String chkBoxName, Dictionary<string, XmlNode> name2nodepairs)
+        private string ProcessCheckBoxesWithName(PdfStamper _stamper, String chkBoxName, IDictionary<string, XmlNode> name2nodepairs)
         {
             try
             {
@@ -864,7 +859,7 @@ namespace sytaNor
             }
         }
 
-        string[] GetFieldsValues(Dictionary<string, XmlNode> name2nodepairs, string chkBoxName)
+        string[] GetFieldsValues(IDictionary<string, XmlNode> name2nodepairs, string chkBoxName)
         {
             // Holds up to three item texts, taken in document order. If there are more children,
             // the resulting index exception is caught and the values filled so far are returned.

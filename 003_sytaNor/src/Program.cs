@@ -235,6 +235,8 @@ namespace sytaNor
 
                 form._tabletDisplayName = topazDevice.ManfacturerName;
 
+                form._ScreenNum = _gvScreenNumber;
+
                 form._SigningScreen = false;
 
                 form.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
@@ -244,6 +246,9 @@ namespace sytaNor
                 form.Left = allScreens[_gvScreenNumber].WorkingArea.Left;
 
                 form.Top = allScreens[_gvScreenNumber].WorkingArea.Top;
+
+                // Without a window manager (X11) Maximized alone does not resize the form.
+                form.Size = allScreens[_gvScreenNumber].WorkingArea.Size;
 
                 // The window state is set to Normal, the position is made Manual, and only then is
                 // the form maximized. Because of this order, maximizing happens on the screen

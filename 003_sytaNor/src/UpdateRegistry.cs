@@ -9,7 +9,7 @@ using Microsoft.Win32;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.IO.Ports;
-using Topaz;
+using pDocDuoAutomaticOriginator;
 namespace sytaNor
 {
     /// <summary>

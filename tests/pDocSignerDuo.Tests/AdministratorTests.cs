@@ -57,6 +57,8 @@ namespace pDocSignerDuo.Tests
         public void ApplyAndOkSaveChangedValuesThatShowAgainAfterARestart()
         {
             Settings.Reset();
+            string storage = Path.Combine(Environment.GetEnvironmentVariable("USERPROFILE"), "Documents", "pDoc Signer Duo");
+            if (Directory.Exists(storage)) Directory.Delete(storage, true);
             var form = Start();
             var texts = Ui.Run(() =>
             {
@@ -67,7 +69,7 @@ namespace pDocSignerDuo.Tests
             Assert.Contains(texts, t => t.StartsWith("Information updated successfully"));
             Assert.Equal("45", Settings.Get("SigningSessionTimeOutInMinutes"));
             Assert.Equal("0000ff", Settings.Get("InkColor"));   // written as hex digits, not a colour name
-            Assert.True(Directory.Exists(Path.Combine(Environment.GetEnvironmentVariable("USERPROFILE"), "Documents", "pDoc Signer Duo", "Signed")));
+            Assert.True(Directory.Exists(Path.Combine(storage, "Signed")));
 
             Ui.Run(() => { Ui.Control<TextBox>(form, "txtSigningSessionTimeOut").Text = "60"; Ui.Click(form, "btnOK"); });
             Assert.Equal("60", Settings.Get("SigningSessionTimeOutInMinutes"));

@@ -66,8 +66,9 @@ namespace pDocSignerDuo.Tests
                 string reply = answer(text);
                 if (dialog is FileDialog)
                 {
-                    if (reply != null) SetField(typeof(FileDialog), dialog, "fileNames", new[] { reply });
-                    form.DialogResult = reply == null ? DialogResult.Cancel : DialogResult.OK;
+                    // Mono's file dialog returns OK only through its own Open button.
+                    if (reply != null) ((ComboBox)Field(dialog, "fileNameComboBox")).Text = reply;
+                    ((Button)Field(dialog, reply == null ? "cancelButton" : "openSaveButton")).PerformClick();
                 }
                 else if (dialog is FolderBrowserDialog)
                 {
