@@ -20,7 +20,8 @@ mkdir -p /etc/mono/registry && cp -rn "$here/Resources/Registry/." /etc/mono/reg
 mkdir -p "$HOME/.mono/registry/CurrentUser/control panel/desktop/windowmetrics"
 bash "$here/Resources/printer.sh" > /dev/null 2>&1 || echo "run.sh: no printer (CUPS with cups-pdf) could be set up" >&2
 mkdir -p "$here/bin/run"
-cp -f "$(readlink -f "$(command -v mono)")" "$here/bin/run/$name"
+# Copied once: replacing the binary under a running program hides it from the process-name lookups.
+[ -e "$here/bin/run/$name" ] || cp "$(readlink -f "$(command -v mono)")" "$here/bin/run/$name"
 # The originators start the signer through this copy, so it runs under its own name.
 [ -e "$here/bin/run/sytaNor" ] || cp "$(readlink -f "$(command -v mono)")" "$here/bin/run/sytaNor"
 if [ -z "${DISPLAY:-}" ]; then

@@ -353,6 +353,22 @@ namespace pDocSignerDuo.Tests
         }
 
         [Fact]
+        public void WithThePrinterCheckOnAPrintFailsWhenNoSpoolerAnswers()
+        {
+            string pdf = MakePdf(Path.Combine(input, "Lease.pdf"));
+            Environment.SetEnvironmentVariable("CUPS_SERVER", "localhost:1");     // nothing listens there
+            try
+            {
+                var error = Assert.Throws<Exception>(() => new PdfPrint(pdf, 1, 1, "").Print(true));
+                Assert.Equal("The RPC server is unavailable", error.Message);   // logged as the printer not available
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("CUPS_SERVER", null);
+            }
+        }
+
+        [Fact]
         public void ClosingTheWindowWhileTheSignerIsBusyAsksThenEndsTheSessionAndFilesIt()
         {
             string pdf = Push();
