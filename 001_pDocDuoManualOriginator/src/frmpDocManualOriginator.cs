@@ -3744,7 +3744,7 @@ namespace pDocDuoManualOriginator
                             PdfPrint printObj = new PdfPrint(pdfPath, frmPrint.FromPage, frmPrint.ToPage, _openPwd);
                             try
                             {
-                                printObj._numCopiesToPrint = _numCopiesToPrint;
+                                printObj._numCopiesToPrint = frmPrint._numCopiesToPrint;
                                 printObj.Print(_checkPrinterStatus);
                             }
                             catch (System.Exception exp)

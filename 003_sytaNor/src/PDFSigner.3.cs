@@ -902,6 +902,7 @@ namespace sytaNor
                                 {
                                     this._showCommentsFrm.Comments = pdfstring.ToUnicodeString();
                                 }
+                                this._showCommentsFrm.Author = Convert.ToString(pdfDict1.GetAsString(iTextSharp.text.pdf.PdfName.T)?.ToUnicodeString());
                                 // A PDF date of the form "D:YYYYMMDDHHmmSS" is parsed from fixed
                                 // positions. Any other value is shown unchanged. A shorter string
                                 // starting with D throws, and the error is reported in the catch

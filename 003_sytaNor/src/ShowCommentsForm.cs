@@ -21,6 +21,14 @@ namespace sytaNor
 
         #region Public Propeties
 
+        public string Author
+        {
+            set
+            {
+                lblAuthor.Text = value;
+            }
+        }
+
         public string CommentsDate
         {
             get

@@ -29,16 +29,7 @@ namespace pDocSignerDuo.Tests
             // running here would be ended and would also answer on the pipes.
             if (Process.GetProcessesByName("sytaNor").Length > 0)
                 throw new InvalidOperationException("A process named sytaNor is running; close it before these tests.");
-            // A closed originator's listeners on pDocNPIPE1 outlive its form in this process and
-            // would take this signer's replies; each is ended with an empty reply.
-            for (int i = 0; i < 20; i++)
-            {
-                using (var client = new NamedPipeClientStream(".", "pDocNPIPE1", PipeDirection.Out))
-                {
-                    try { client.Connect(100); }
-                    catch (TimeoutException) { break; }
-                }
-            }
+            EndLeftoverListeners();
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pDocFakeSigner")).FullName;
             string named = Path.Combine(folder, "sytaNor");
             if (!File.Exists(named)) File.Copy("/bin/sleep", named);
@@ -86,12 +77,29 @@ namespace pDocSignerDuo.Tests
 
         public bool Running { get { return !process.HasExited; } }
 
+        /// <summary>
+        /// A closed originator's listeners on pDocNPIPE1 outlive its form in this process and would
+        /// take the next test's replies; each is ended with an empty reply.
+        /// </summary>
+        static void EndLeftoverListeners()
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                using (var client = new NamedPipeClientStream(".", "pDocNPIPE1", PipeDirection.Out))
+                {
+                    try { client.Connect(100); }
+                    catch (TimeoutException) { break; }
+                }
+            }
+        }
+
         public void Dispose()
         {
             stopped = true;
             listener.Join(2000);
             if (!process.HasExited) process.Kill();
             process.WaitForExit();
+            EndLeftoverListeners();
         }
     }
 }
