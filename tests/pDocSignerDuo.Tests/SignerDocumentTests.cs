@@ -158,21 +158,10 @@ namespace pDocSignerDuo.Tests
         /// <summary>Opens the pen display and shows the form as Program.StartHomeScreen does, with the settings Program passes.</summary>
         void Start(bool checkSignatureSpots = false)
         {
-            Ui.Run(() =>
+            form = SignerTests.Show(shown =>
             {
-                SigUtil.Utilities.CreateAutoContextGemView();
-                SigUtil.Utilities.GemView.Open();
-                form = new PDFSigner();
-                Ui.SetField(typeof(PDFSigner), form, "_tabletDisplayName", new SigUtil.PenDisplay().ManfacturerName);
-                Ui.SetField(typeof(PDFSigner), form, "_ScreenNum", 0);
-                Ui.SetField(typeof(PDFSigner), form, "_configurationFilePath", Settings.ConfigFile);
-                Ui.SetField(typeof(PDFSigner), form, "_showConfigMsgOption", Settings.Get("ShowConfirmationMsg") == "1");
-                Ui.SetField(typeof(PDFSigner), form, "_CheckSignatureSpots", checkSignatureSpots);
-                form.FormBorderStyle = FormBorderStyle.None;
-                form.StartPosition = FormStartPosition.Manual;
-                form.Bounds = Screen.AllScreens[0].WorkingArea;
-                form.Show();
-                Ui.Pump(300);
+                Ui.SetField(typeof(PDFSigner), shown, "_showConfigMsgOption", Settings.Get("ShowConfirmationMsg") == "1");
+                Ui.SetField(typeof(PDFSigner), shown, "_CheckSignatureSpots", checkSignatureSpots);
             });
         }
 

@@ -64,24 +64,17 @@ namespace pDocSignerDuo.Tests
         void Start(params string[] settings)
         {
             SignerTests.Configure(settings);
+            const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
+            Type program = typeof(PDFSigner).Assembly.GetType("sytaNor.Program");
             Ui.Run(() =>
             {
-                SigUtil.Utilities.CreateAutoContextGemView();
-                SigUtil.Utilities.GemView.Open();
-                const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
-                Type program = typeof(PDFSigner).Assembly.GetType("sytaNor.Program");
                 program.GetField("_caption", Static).SetValue(null, "pDoc Signer Duo");
                 program.GetMethod("LoadInformationFromConfig", Static).Invoke(null, null);
-                form = new PDFSigner();
+            });
+            form = SignerTests.Show(shown =>
+            {
                 foreach (string name in new[] { "_showConfigMsgOption", "_CheckSignatureSpots", "_automaticallyConfirmSign", "_standard", "_signPosition", "_fontSize", "_inkColor", "_inkThickness", "_enableAutosigInsert", "_showSignatureStamp" })
-                    Ui.SetField(typeof(PDFSigner), form, name, program.GetField(name, Static).GetValue(null));
-                Ui.SetField(typeof(PDFSigner), form, "_tabletDisplayName", new SigUtil.PenDisplay().ManfacturerName);
-                Ui.SetField(typeof(PDFSigner), form, "_configurationFilePath", Settings.ConfigFile);
-                form.FormBorderStyle = FormBorderStyle.None;
-                form.StartPosition = FormStartPosition.Manual;
-                form.Bounds = Screen.AllScreens[0].WorkingArea;
-                form.Show();
-                Ui.Pump(300);
+                    Ui.SetField(typeof(PDFSigner), shown, name, program.GetField(name, Static).GetValue(null));
             });
         }
 

@@ -44,24 +44,34 @@ namespace pDocSignerDuo.Tests
                 return (string)key.GetValue(name);
         }
 
-        /// <summary>Opens the pen display and shows the form as Program.StartHomeScreen does.</summary>
         PDFSigner Start()
         {
+            return form = Show();
+        }
+
+        /// <summary>
+        /// Opens the pen display and shows the form as Program.StartHomeScreen does; settings sets
+        /// the other fields Program passes.
+        /// </summary>
+        internal static PDFSigner Show(Action<PDFSigner> settings = null)
+        {
+            PDFSigner shown = null;
             Ui.Run(() =>
             {
                 SigUtil.Utilities.CreateAutoContextGemView();
                 SigUtil.Utilities.GemView.Open();
-                form = new PDFSigner();
-                Ui.SetField(typeof(PDFSigner), form, "_tabletDisplayName", new SigUtil.PenDisplay().ManfacturerName);
-                Ui.SetField(typeof(PDFSigner), form, "_ScreenNum", 0);
-                Ui.SetField(typeof(PDFSigner), form, "_configurationFilePath", Settings.ConfigFile);
-                form.FormBorderStyle = FormBorderStyle.None;
-                form.StartPosition = FormStartPosition.Manual;
-                form.Bounds = Screen.AllScreens[0].WorkingArea;
-                form.Show();
+                shown = new PDFSigner();
+                Ui.SetField(typeof(PDFSigner), shown, "_tabletDisplayName", new SigUtil.PenDisplay().ManfacturerName);
+                Ui.SetField(typeof(PDFSigner), shown, "_ScreenNum", 0);
+                Ui.SetField(typeof(PDFSigner), shown, "_configurationFilePath", Settings.ConfigFile);
+                settings?.Invoke(shown);
+                shown.FormBorderStyle = FormBorderStyle.None;
+                shown.StartPosition = FormStartPosition.Manual;
+                shown.Bounds = Screen.AllScreens[0].WorkingArea;
+                shown.Show();
                 Ui.Pump(300);
             });
-            return form;
+            return shown;
         }
 
         T Get<T>(string field)
