@@ -12,7 +12,7 @@ export MONO_IOMAP=all
 export USERPROFILE=${USERPROFILE:-$HOME}   # expands %USERPROFILE% in StorageFolderPath, as on Windows
 export PATH="$here/bin:$PATH"   # where the signer finds osk.exe, the on-screen keyboard (stand-in)
 settings="/usr/share/pDoc Signer Duo"   # CommonApplicationData under Mono
-mkdir -p "$settings/Idle Display/Images" "$settings/Idle Display/Video" "$settings/Standard Forms" "$settings/Monitor"
+mkdir -p "$settings/Idle Display/Images" "$settings/Idle Display/Video" "$settings/Standard Forms" "$settings/Monitor" "$settings/Field Definition Files"
 cp -rn "$here/Resources/Settings/." "$settings/"
 # The product's registry values the installer writes (Version, Copyright; Mono keeps HKLM in /etc/mono/registry).
 mkdir -p /etc/mono/registry && cp -rn "$here/Resources/Registry/." /etc/mono/registry/

@@ -888,7 +888,7 @@ namespace pDocDuoAdministrator
                 if (result == DialogResult.OK)
                 {
                     // 141896, to prevent from Path traversals, we have added the new validation to ensure user does selct only from the folder. This will restrict the user from erroneous path.
-                    if (txtFieldDefFolder.Text == Path.GetDirectoryName(fileBrowser.FileName))
+                    if (txtFieldDefFolder.Text.Replace('\\', Path.DirectorySeparatorChar) == Path.GetDirectoryName(fileBrowser.FileName))
                     {
                         txtStaticxmlpath.Text = fileBrowser.FileName;
                     }

@@ -136,7 +136,7 @@ namespace pDocDuoAdministrator
                 // A trailing separator is added so the saved path can be joined directly with a
                 // file or sub-folder name. For example, C:\Store is saved as C:\Store\. A path
                 // that already ends in a backslash is left unchanged.
-                if (!StorageFolderPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                if (!StorageFolderPath.EndsWith(@"\"))
                 {
                     txtSaveFolder.Text = txtSaveFolder.Text + @"\";
                 }
@@ -145,7 +145,7 @@ namespace pDocDuoAdministrator
                 // screen is not selected. An empty box therefore becomes "\", which still passes
                 // the empty check further down and then fails Directory.Exists.
                 string ImageFolderPath = txtImageFolderPath.Text.Trim();
-                if (!ImageFolderPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                if (!ImageFolderPath.EndsWith(@"\"))
                 {
                     txtImageFolderPath.Text = txtImageFolderPath.Text + @"\";
                 }

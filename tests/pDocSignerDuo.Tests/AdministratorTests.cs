@@ -60,19 +60,26 @@ namespace pDocSignerDuo.Tests
             string storage = Path.Combine(Environment.GetEnvironmentVariable("USERPROFILE"), "Documents", "pDoc Signer Duo");
             if (Directory.Exists(storage)) Directory.Delete(storage, true);
             var form = Start();
+            var folders = new[] { "StorageFolderPath", "ImageFolderPath" };
+            var savedFolders = folders.Select(Settings.Get).ToArray();
+            Assert.All(savedFolders, f => Assert.EndsWith(@"\", f));
             var texts = Ui.Run(() =>
             {
+                Ui.Control<TextBox>(form, "txtSigningSessionTimeOut").Text = "3";
+                Ui.Click(form, "btnApply");
                 Ui.Control<TextBox>(form, "txtSigningSessionTimeOut").Text = "45";
                 Ui.Click(form, "btnApply");
             }, t => t.Contains("Do you want to create it") ? "Yes" : "OK");
 
             Assert.Contains(texts, t => t.StartsWith("Information updated successfully"));
+            Assert.Equal(savedFolders, folders.Select(Settings.Get));   // kept as they are, one trailing backslash
             Assert.Equal("45", Settings.Get("SigningSessionTimeOutInMinutes"));
             Assert.Equal("0000ff", Settings.Get("InkColor"));   // written as hex digits, not a colour name
             Assert.True(Directory.Exists(Path.Combine(storage, "Signed")));
 
             Ui.Run(() => { Ui.Control<TextBox>(form, "txtSigningSessionTimeOut").Text = "60"; Ui.Click(form, "btnOK"); });
             Assert.Equal("60", Settings.Get("SigningSessionTimeOutInMinutes"));
+            Assert.Equal(savedFolders, folders.Select(Settings.Get));
             Assert.True(form.IsDisposed);
 
             var restarted = Start();
@@ -155,13 +162,17 @@ namespace pDocSignerDuo.Tests
             var form = Start();
             Func<string[]> listed = () => { string[] rows = null; Ui.Run(() => rows = Ui.Control<ListView>(form, "lstFielddefPairs").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray()); return rows; };
 
+            string definitions = Path.Combine(Settings.Folder, "Field Definition Files");   // the default folder
             foreach (var (id, file) in new[] { ("Consent-Form", "consent.xml"), ("Intake", "intake.xml") })
+            {
+                File.WriteAllText(Path.Combine(definitions, file), "<FieldDefinition />");
                 Ui.Run(() =>
                 {
                     Ui.Control<TextBox>(form, "txtuniqueIdentifier").Text = id;
-                    Ui.Control<TextBox>(form, "txtStaticxmlpath").Text = "/forms/" + file;
+                    Ui.Click(form, "btnBrowseFieldDefFile");
                     Ui.Click(form, "btnAdd");
-                });
+                }, t => t == "Select a file" ? Path.Combine(definitions, file) : "OK");
+            }
             var entries = XDocument.Load(identifiers).Descendants("PDFDocument")
                 .Select(d => d.Element("PDFUniqueIdentifier").Value + "=" + d.Element("FieldDefinitionFile").Value);
             Assert.Equal(new[] { "Consent-Form=consent.xml", "Intake=intake.xml" }, entries);

@@ -17,7 +17,7 @@ namespace pDocSignerDuo.Tests
 
         public static void Reset()
         {
-            foreach (var sub in new[] { "Idle Display/Images", "Idle Display/Video", "Standard Forms", "Monitor" })
+            foreach (var sub in new[] { "Idle Display/Images", "Idle Display/Video", "Standard Forms", "Monitor", "Field Definition Files" })
                 Directory.CreateDirectory(Path.Combine(Folder, sub));
             string shipped = Path.Combine(Repo, "Resources", "Settings");
             foreach (var file in Directory.Exists(shipped) ? Directory.GetFiles(shipped, "*", SearchOption.AllDirectories) : new string[0])
