@@ -176,10 +176,17 @@ namespace TopazTabletCapture
 
         private void BtnOk_Click(object sender, EventArgs e)
         {
-            // OK without ink keeps the dialog open and says why.
+            // OK without ink keeps the dialog open and says why, in a message with its own button.
             if (_strokes.Count == 0)
             {
-                if (!string.IsNullOrEmpty(_okSignWindow)) _lblMessage.Text = _okSignWindow;
+                using (Form message = new Form { Text = Text, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(360, 110), ShowInTaskbar = false, MaximizeBox = false, MinimizeBox = false, TopMost = true })
+                {
+                    Button ok = new Button { Text = string.IsNullOrEmpty(_okSignWindow) ? "OK" : _okSignWindow, DialogResult = DialogResult.OK, Bounds = new Rectangle(130, 65, 100, 32) };
+                    message.Controls.Add(new Label { Text = _signWindowMessageTxt, TextAlign = ContentAlignment.MiddleCenter, Bounds = new Rectangle(10, 10, 340, 45) });
+                    message.Controls.Add(ok);
+                    message.AcceptButton = ok;
+                    message.ShowDialog(this);
+                }
                 return;
             }
 

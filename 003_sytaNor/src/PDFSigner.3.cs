@@ -221,8 +221,8 @@ namespace sytaNor
                 {
                     _showCommentsFrm.Hide();
                 }
-                // A reader left over from the previous document still decides the permissions
-                // here. SetPermissions runs again once the new file is opened.
+                // A reader left over from the previous document sets the permissions here for now.
+                // SetPermissions decides them again, from the new file alone, once it is opened.
                 if (this._reader == null)
                 {                    
                     this.SetPermissions(false);
@@ -406,6 +406,7 @@ namespace sytaNor
                 this._openWithPermissions = false;
                 this._openWithPermissions = this._reader.IsOpenedWithFullPermissions;
                 int pagesCount = this._reader.NumberOfPages;
+                this._setpermissionfail = false;
                 if (this._reader == null)
                 {                    
                     this.SetPermissions(false);

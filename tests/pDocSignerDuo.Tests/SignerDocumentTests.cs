@@ -343,7 +343,7 @@ namespace pDocSignerDuo.Tests
         }
 
         [Fact]
-        public void CertifiedNoFillInAndUnopenedProtectedDocumentsAreRefusedWithError()
+        public void CertifiedNoFillInAndUnopenedProtectedDocumentsAreRefusedWithErrorAndTheNextDocumentOpens()
         {
             Start();
 
@@ -351,6 +351,11 @@ namespace pDocSignerDuo.Tests
             Assert.True(OnIdleScreen());
             Assert.Equal("ERROR", Push(Protected("NoFillIn.pdf", null, PdfWriter.ALLOW_PRINTING)));
             Assert.True(OnIdleScreen());
+            // Rights outside SetPermissions' table are refused, and only for that document.
+            Assert.Equal("ERROR", Push(Protected("NoFillInAnnotate.pdf", null, PdfWriter.ALLOW_PRINTING | PdfWriter.ALLOW_MODIFY_ANNOTATIONS)));
+            Assert.Null(Push(FormDocument()));
+            Assert.NotNull(Shown());
+            Assert.Equal("FORMUNCHANGED", Tap("btnDone", Choose("I Agree")));
             Assert.Equal("ERROR", Push(Protected("Secret.pdf", Password, PdfWriter.ALLOW_FILL_IN), "0", text => "Cancel"));
             Assert.True(OnIdleScreen());
             Assert.Equal("HSAPP", Reply(() => Write("APPNAME")));

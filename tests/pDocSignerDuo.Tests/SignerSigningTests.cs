@@ -249,7 +249,20 @@ namespace pDocSignerDuo.Tests
 
             Assert.Empty(Tap(new float[] { 400, 100, 420, 120 }, Sign));   // beside the field: no dialog
             Ui.Run(() => Assert.Equal(0, InkOnScreen(Field1)));
-            Assert.Single(Tap(Field1, Sign));
+            // OK with no ink says so and leaves the dialog open; ink and OK then sign.
+            var message = new List<string>();
+            int answered = 0;
+            Assert.Equal(2, Tap(Field1, dialog =>
+            {
+                // OK is tapped from the dialog's queue, as the answering timer would wait out the
+                // message it opens; Clear, with no ink yet, changes nothing.
+                dialog.BeginInvoke((Action)(() => Ui.Control<Button>(dialog, "_btnOk").PerformClick()));
+                if (answered++ == 0) return Ui.Control<Button>(dialog, "_btnClear").Text;
+                message.AddRange(Ui.Controls(Application.OpenForms.Cast<Form>().Last(f => f.Modal && f != dialog)).Select(c => c.Text));
+                Sign(dialog);   // OK, queued above, is tapped once the message is closed
+                return message.Last();   // the message's button
+            }).Count);
+            Assert.Equal(new[] { "Please sign before tapping OK.", "OK" }, message);
             Ui.Run(() =>
             {
                 // On screen: the page is redrawn from the signed working copy, ink in the field.
