@@ -1731,8 +1731,8 @@ namespace pDocDuoAutomaticOriginator
                     if (this.InvokeRequired)
                     {
                         // The print path can show dialogs, so it is marshalled to the UI thread
-                        // when called from the pipe thread.
-                        this.BeginInvoke(new InvokePrint(PrintPDFDocument), destinationTempFile);
+                        // when called from the pipe thread, and finishes before the form may close.
+                        this.Invoke(new InvokePrint(PrintPDFDocument), destinationTempFile);
                     }
                     else
                     {

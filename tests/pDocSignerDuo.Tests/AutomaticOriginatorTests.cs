@@ -156,8 +156,9 @@ namespace pDocSignerDuo.Tests
         }
 
         [Fact]
-        public void SaveSignedDocumentAsksTheSignerToSaveAndFilesTheSignedDocument()
+        public void SaveSignedDocumentAsksTheSignerToSaveFilesTheSignedDocumentAndClosesAfterThePrintQuestion()
         {
+            Configure("OperatorConfirmation", "1", "DocumentPrintOption", "2");   // the defaults: confirm, ask before printing
             string pdf = Push();
             var texts = Ui.Run(() => Ui.Click(form, "btnSaveSignedDoc"), t => "Yes");
             Assert.Contains(texts, t => t.StartsWith("This action will save"));
@@ -165,7 +166,8 @@ namespace pDocSignerDuo.Tests
 
             WriteSidecar(pdf, true);
             signer.Send("DONE");
-            WaitForClose();
+            // The operator takes a moment to answer the print question; the window closes after it.
+            Assert.Contains("Print a copy of the signed document?", WaitForClose(t => { Ui.Pump(500); return "No"; }));
 
             string stored = Assert.Single(Filed("Signed"));
             Assert.Matches(@"^Lease-Smith-D\d{8}T\d{6}\.pdf$", stored);
