@@ -323,7 +323,6 @@ namespace pDocSignerDuo.Tests
             File.WriteAllText(Path.Combine(Work, "Consent.XML"), "<FieldDefinition><SignatureField Name=\"Patient\" Page=\"1\" Left=\"72\" Bottom=\"72\" Right=\"272\" Top=\"122\" /></FieldDefinition>");
             string byIdentifier = MakePdf(Path.Combine(Work, "Admission 2024.pdf"));
             string definitions = Path.Combine(Settings.Folder, "Field Definition Files");
-            Directory.CreateDirectory(definitions);
             File.WriteAllText(Path.Combine(definitions, "admission.xml"), "<FieldDefinition><SignatureField Name=\"Witness\" Page=\"1\" Left=\"300\" Bottom=\"72\" Right=\"500\" Top=\"122\" /></FieldDefinition>");
             File.WriteAllText(Path.Combine(Settings.Folder, "pDocUniqueIdentifiers.xml"), "<pDocUniqueIdentifierInformation><PDFDocument><PDFUniqueIdentifier>Admission</PDFUniqueIdentifier><FieldDefinitionFile>admission.xml</FieldDefinitionFile></PDFDocument></pDocUniqueIdentifierInformation>");
             using (var signer = new FakeSigner())
