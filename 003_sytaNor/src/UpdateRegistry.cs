@@ -45,25 +45,9 @@ namespace sytaNor
             rkey = Registry.CurrentUser.OpenSubKey(rProductPath, true);
             rAboutkey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(rProductPath, false);
         }
-        /// <summary>
-        /// The keys are released only when the finalizer runs, so their handles stay open for the
-        /// whole life of the object.
-        /// </summary>
-        ~UpdateRegistry()
-        {
-            if (rkey != null)
-            {
-                rkey.Close();
-            }
-            if (rAboutkey != null)
-            {
-                rAboutkey.Close();
-            }
-            if (rModeKey != null) 
-            { 
-                rModeKey.Close();
-            }
-        }
+        // The keys are not closed here: under Mono closing one key object closes every open object
+        // of the same path, so a collected instance would break the one in use. Each key releases
+        // its own handle when it is collected.
 
         /// <summary>
         /// Every key read below must be present in ApplyValues, or the indexer throws

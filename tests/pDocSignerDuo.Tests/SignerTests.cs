@@ -300,5 +300,21 @@ namespace pDocSignerDuo.Tests
             Assert.False(File.Exists(temp));
             Assert.True(form.IsDisposed);
         }
+
+        [Fact]
+        public void AnEarlierRegistryObjectCollectedLeavesTheNextOneSavingAndReading()
+        {
+            Configure();
+            // The object of an earlier push, no longer referenced, collected while the next one is in use.
+            new Action(() => new UpdateRegistry().GetRegistryValues())();
+            var registry = new UpdateRegistry();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            var values = registry.GetRegistryValues();
+            values["Model Name"] = "Pen display";
+            registry.SetRegistryValues(values);
+            Assert.Equal("Pen display", registry.GetRegistryValues()["Model Name"]);
+        }
     }
 }
