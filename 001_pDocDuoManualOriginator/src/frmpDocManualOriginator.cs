@@ -588,6 +588,7 @@ namespace pDocDuoManualOriginator
                                 // "No" keeps the window open, and the unfinished sessions keep
                                 // running.
                                 e.Cancel = true;
+                                return;
                             }
                         }
                         else

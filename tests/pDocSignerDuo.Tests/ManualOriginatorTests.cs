@@ -9,7 +9,9 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using iTextSharp.text.pdf;
+using Microsoft.Win32;
 using pDocDuoManualOriginator;
+using TopazTabletCapture;
 using Xunit;
 
 namespace pDocSignerDuo.Tests
@@ -436,17 +438,29 @@ namespace pDocSignerDuo.Tests
                 var form = Start();
                 Push(form, pdf);
                 string pushed = Sent(signer)[0];
+                // The pen input option read at close is off, where each OS version keeps it.
+                var penInput = new[] { Registry.ClassesRoot.CreateSubKey(@"VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Topaz Systems, Inc.\GemView"), Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Wow6432Node\Topaz Systems, Inc.\GemView") };
+                try
+                {
+                    foreach (var key in penInput) key.SetValue("EnablePenInput", 0);
 
-                var texts = Ui.Run(() => form.Close(), t => "No");
-                Assert.Contains(texts, t => t.StartsWith("Closing the Originator will delete all entries"));
-                Assert.False(form.IsDisposed);
-                Assert.True(signer.Running);
+                    var texts = Ui.Run(() => form.Close(), t => "No");
+                    Assert.Contains(texts, t => t.StartsWith("Closing the Originator will delete all entries"));
+                    Assert.False(form.IsDisposed);
+                    Assert.True(signer.Running);
+                    Assert.True(new GemViewDisplay().Enable);   // the session goes on with the pen on
 
-                Ui.Run(() => form.Close(), t => "Yes");
-                Assert.True(form.IsDisposed);
-                Thread.Sleep(500);
-                Assert.False(signer.Running);
-                Assert.False(File.Exists(pushed.Replace('\\', '/')));
+                    Ui.Run(() => form.Close(), t => "Yes");
+                    Assert.True(form.IsDisposed);
+                    Thread.Sleep(500);
+                    Assert.False(signer.Running);
+                    Assert.False(File.Exists(pushed.Replace('\\', '/')));
+                }
+                finally
+                {
+                    foreach (var key in penInput) key.DeleteValue("EnablePenInput", false);
+                    new GemViewDisplay().Enable = true;
+                }
             }
         }
 
