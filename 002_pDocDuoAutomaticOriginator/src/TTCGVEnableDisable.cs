@@ -46,8 +46,7 @@ namespace pDocDuoAutomaticOriginator
         {
             try
             {
-                // A first call only creates the object and leaves Enable as it is; only calls made
-                // after that switch it.
+                // A first call creates the object before Enable is set.
                 if (m_GemViewDisplay == null)
                 {
                     m_GemViewDisplay = new GemViewDisplay();
@@ -59,11 +58,20 @@ namespace pDocDuoAutomaticOriginator
                                          Value = p.GetGetMethod().Invoke(m_GemViewDisplay, null).ToString()
                                      };
                 }
-                else
                 {
                     // Enable is set on a new thread, so this returns true before the change
-                    // happens, and an exception thrown on that thread is not caught by this try.
-                    ThreadStart disableGV = new ThreadStart(() => { m_GemViewDisplay.Enable = false; });
+                    // happens; an exception thrown on that thread is logged there.
+                    ThreadStart disableGV = new ThreadStart(() =>
+                    {
+                        try
+                        {
+                            m_GemViewDisplay.Enable = false;
+                        }
+                        catch (Exception ex)
+                        {
+                            if (log.IsDebugEnabled) log.Debug("DisableGemView :: EXCEPTION =" + ex.Message);
+                        }
+                    });
                     new Thread(disableGV).Start();
                 }
                 return true;
@@ -90,9 +98,18 @@ namespace pDocDuoAutomaticOriginator
                                          Value = p.GetGetMethod().Invoke(m_GemViewDisplay, null).ToString()
                                      };
                 }
-                else
                 {
-                    ThreadStart enableGV = new ThreadStart(() => { m_GemViewDisplay.Enable = true; });
+                    ThreadStart enableGV = new ThreadStart(() =>
+                    {
+                        try
+                        {
+                            m_GemViewDisplay.Enable = true;
+                        }
+                        catch (Exception ex)
+                        {
+                            if (log.IsDebugEnabled) log.Debug("EnableGemView :: EXCEPTION =" + ex.Message);
+                        }
+                    });
                     new Thread(enableGV).Start();
                 }
                 return true;
