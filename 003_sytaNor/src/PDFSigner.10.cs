@@ -427,6 +427,8 @@ namespace sytaNor
                 // distance. For example, with a label bottom of 60, a scroll of 300 (Y = -300) and
                 // a tap at y = 100, the result is 100 - 60 + 300 = 340.
                 picY = picY - this.lblInformation.Bottom - this._pnlDefaultPanel.AutoScrollPosition.Y;
+                // _innerpic.Left already includes the horizontal scroll offset of the panel.
+                picX = picX - this._pnlDefaultPanel.Left - this._innerpic.Left;
                 MouseEventArgs e = new MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, picX, picY, 1);
                 if (this.InvokeRequired)
                     this.Invoke(picBoxDown, new object[] { null, e });
@@ -767,6 +769,7 @@ namespace sytaNor
                     }
                     toolStrip2.MaximumSize = new Size((this.Width - toolStrip3.Width) + 5, toolStrip2.Height);
                     toolStrip1.MaximumSize = new Size((this.Width - toolStrip3.Width) + 5, toolStrip1.Height);
+                    toolStrip3.Left = this.Width - toolStrip3.Width;
 
                     if (this._orgMaxWidth != screenWidth)
                     {
