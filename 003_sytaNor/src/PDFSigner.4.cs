@@ -482,15 +482,13 @@ namespace sytaNor
                     WriteDebugLog("Get the Signer Name");
                     string signImageData = _sigCapDlg.strSignImageData;
                     // The rendered image is optional; without it the appearance has no captured
-                    // image. The image stays bound to the library after the stream closes.
+                    // image. The source stream is left open for the life of the image.
                     if (signImageData != string.Empty)
                     {
                         byte[] signImageBytes = Convert.FromBase64String(signImageData.Trim());
                         System.Drawing.Image signImage = null;
-                        using (Stream imageStream = new MemoryStream(signImageBytes))
-                        {
-                            signImage = System.Drawing.Image.FromStream(imageStream);
-                        }
+                        Stream imageStream = new MemoryStream(signImageBytes);
+                        signImage = System.Drawing.Image.FromStream(imageStream);
                         signature.Appearance.SignatureImage = signImage;
                     }
                     _sigCapDlg = null;
