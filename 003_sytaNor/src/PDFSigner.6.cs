@@ -190,9 +190,9 @@ namespace sytaNor
                                             }
 
                                             // GetAsNumber returns null when /F is missing, and the
-                                            // dereference then throws.
+                                            // flag test is then skipped.
                                             PdfNumber pNum = widgetDict.GetAsNumber(PdfName.F);
-                                            if ((pNum.IntValue & PdfFormField.FLAGS_LOCKED) == PdfFormField.FLAGS_LOCKED)
+                                            if (pNum != null && (pNum.IntValue & PdfFormField.FLAGS_LOCKED) == PdfFormField.FLAGS_LOCKED)
                                             {
                                             }
                                         }
@@ -219,7 +219,7 @@ namespace sytaNor
                                             }
 
                                             PdfNumber pNum = widgetDict.GetAsNumber(PdfName.F);
-                                            if ((pNum.IntValue & PdfFormField.FLAGS_LOCKED) == PdfFormField.FLAGS_LOCKED)
+                                            if (pNum != null && (pNum.IntValue & PdfFormField.FLAGS_LOCKED) == PdfFormField.FLAGS_LOCKED)
                                             {
                                             }
                                         }
@@ -251,7 +251,7 @@ namespace sytaNor
                                         }
 
                                         PdfNumber pNum = widgetDict.GetAsNumber(PdfName.F);
-                                        if ((pNum.IntValue & PdfFormField.FLAGS_LOCKED) == PdfFormField.FLAGS_LOCKED)
+                                        if (pNum != null && (pNum.IntValue & PdfFormField.FLAGS_LOCKED) == PdfFormField.FLAGS_LOCKED)
                                         {
                                         }
                                         #endregion RadioGroup
@@ -280,7 +280,7 @@ namespace sytaNor
                                         }
 
                                         PdfNumber pNum = widgetDict.GetAsNumber(PdfName.F);
-                                        if ((pNum.IntValue & PdfFormField.FLAGS_LOCKED) == PdfFormField.FLAGS_LOCKED)
+                                        if (pNum != null && (pNum.IntValue & PdfFormField.FLAGS_LOCKED) == PdfFormField.FLAGS_LOCKED)
                                         {
 
                                         }

@@ -95,7 +95,9 @@ namespace pDocSignerDuo.Tests
                 PdfFormField group = first.GetRadioGroup(true, false);
                 group.FieldName = "choice";
                 group.AddKid(first.RadioField);
-                group.AddKid(second.RadioField);
+                PdfFormField secondWidget = second.RadioField;
+                secondWidget.Remove(PdfName.F);   // annotation flags are optional
+                group.AddKid(secondWidget);
                 writer.AddAnnotation(group);
                 var list = new TextField(writer, new iTextSharp.text.Rectangle(100, 380, 250, 440), "colors") { Choices = new[] { "Red", "Green", "Blue" }, ChoiceSelection = 0 };
                 writer.AddAnnotation(list.GetListField());
