@@ -606,6 +606,10 @@ namespace sytaNor
                     {
                         log.Debug("WaitForConnectionCallBack :: RESUMESIGNING received from Originator.");
                     }
+                    if (_timer != null)
+                    {
+                        _timer.Dispose();
+                    }
                     _timer = null;
                     if (_confirmationTimeout != 0)
                     {
@@ -908,9 +912,23 @@ namespace sytaNor
 
                 if (_dlgMessage != null)
                 {
-                    _dlgMessage.Close();
-                    _dlgMessage = null;
-                    InitializeNoDriverMode();
+                    MethodInvoker closeDialog = delegate
+                    {
+                        if (_dlgMessage != null)
+                        {
+                            _dlgMessage.Close();
+                            _dlgMessage = null;
+                            InitializeNoDriverMode();
+                        }
+                    };
+                    if (this.InvokeRequired)
+                    {
+                        base.BeginInvoke(closeDialog);
+                    }
+                    else
+                    {
+                        closeDialog();
+                    }
                 }
                 if (this.IsHandleCreated)
                 {
