@@ -819,7 +819,7 @@ namespace sytaNor
                                 count++;
                                 fieldValue = exportValue;
                             }
-                            else
+                            else if (count == 0)
                             {
                                 fieldValue = styledOffValue;
                             }
