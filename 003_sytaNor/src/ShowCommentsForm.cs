@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using log4net;
 
@@ -80,11 +81,10 @@ namespace sytaNor
                     string fontWeight = GetStringInBetween("font-weight:", ";", _fontAttributes);
                     string color = GetStringInBetween("color:", ";", _fontAttributes);
                     string fontSize = GetStringInBetween("font-size:", ";", _fontAttributes);
-                    // The result is never null, because GetStringInBetween returns an empty string
-                    // when it finds no match, so only the first branch runs. The last two
-                    // characters of the size are dropped, so "6pt" becomes "6". A size with no
-                    // trailing ";" therefore gives an empty string, and float.Parse throws on it.
-                    if (fontSize != null)
+                    // GetStringInBetween returns an empty string when it finds no match, so a
+                    // size with no trailing ";" is read up to the end of the attributes. The last two
+                    // characters of the size are dropped, so "6pt" becomes "6".
+                    if (!string.IsNullOrEmpty(fontSize))
                     {
                         fontSize = fontSize.Substring(0, fontSize.Length - 2); 
                     }
@@ -101,46 +101,46 @@ namespace sytaNor
                     {
                         if ((fontStyle == "normal") && (fontWeight == "normal"))
                         {
-                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize), FontStyle.Underline);
+                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize, CultureInfo.InvariantCulture), FontStyle.Underline);
                         }
                         else if ((fontStyle == "italic") && (fontWeight == "normal"))
                         {
-                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize), FontStyle.Italic | FontStyle.Underline);
+                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize, CultureInfo.InvariantCulture), FontStyle.Italic | FontStyle.Underline);
                         }
                         else if ((fontStyle == "normal") && (fontWeight == "bold"))
                         {
-                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize), FontStyle.Bold | FontStyle.Underline);
+                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize, CultureInfo.InvariantCulture), FontStyle.Bold | FontStyle.Underline);
                         }
                         else if ((fontStyle == "italic") && (fontWeight == "bold"))
                         {
-                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize), FontStyle.Bold | FontStyle.Italic | FontStyle.Underline);
+                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize, CultureInfo.InvariantCulture), FontStyle.Bold | FontStyle.Italic | FontStyle.Underline);
                         }
                         else
                         {
-                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize), FontStyle.Underline);
+                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize, CultureInfo.InvariantCulture), FontStyle.Underline);
                         }
                     }
                     else
                     {
                         if ((fontStyle == "normal") && (fontWeight == "normal"))
                         {
-                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize), FontStyle.Regular);
+                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize, CultureInfo.InvariantCulture), FontStyle.Regular);
                         }
                         else if ((fontStyle == "italic") && (fontWeight == "normal"))
                         {
-                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize), FontStyle.Italic);
+                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize, CultureInfo.InvariantCulture), FontStyle.Italic);
                         }
                         else if ((fontStyle == "normal") && (fontWeight == "bold"))
                         {
-                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize), FontStyle.Bold);
+                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize, CultureInfo.InvariantCulture), FontStyle.Bold);
                         }
                         else if ((fontStyle == "italic") && (fontWeight == "bold"))
                         {
-                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize), FontStyle.Bold | FontStyle.Italic);
+                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize, CultureInfo.InvariantCulture), FontStyle.Bold | FontStyle.Italic);
                         }
                         else
                         {
-                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize), FontStyle.Regular);
+                            txtShowComments.Font = new System.Drawing.Font(fontName, float.Parse(fontSize, CultureInfo.InvariantCulture), FontStyle.Regular);
                         }
                     }
                     // The color has to be in HTML form, such as "#000000". The background is
