@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -67,17 +68,17 @@ namespace pDocSignerDuoTD
             {
                 if (nFlag == 1)
                 {
-                    xPos = float.Parse(xPos).ToString("F1");
-                    yPos = float.Parse(yPos).ToString("F1");
-                    Width = float.Parse(Width).ToString("F1");
-                    Height = float.Parse(Height).ToString("F1");
+                    xPos = float.Parse(xPos, CultureInfo.InvariantCulture).ToString("F1", CultureInfo.InvariantCulture);
+                    yPos = float.Parse(yPos, CultureInfo.InvariantCulture).ToString("F1", CultureInfo.InvariantCulture);
+                    Width = float.Parse(Width, CultureInfo.InvariantCulture).ToString("F1", CultureInfo.InvariantCulture);
+                    Height = float.Parse(Height, CultureInfo.InvariantCulture).ToString("F1", CultureInfo.InvariantCulture);
                 }
                 else if (nFlag == 2)
                 {
-                    xPos = float.Parse(xPos).ToString("F2");
-                    yPos = float.Parse(yPos).ToString("F2");
-                    Width = float.Parse(Width).ToString("F2");
-                    Height = float.Parse(Height).ToString("F2");
+                    xPos = float.Parse(xPos, CultureInfo.InvariantCulture).ToString("F2", CultureInfo.InvariantCulture);
+                    yPos = float.Parse(yPos, CultureInfo.InvariantCulture).ToString("F2", CultureInfo.InvariantCulture);
+                    Width = float.Parse(Width, CultureInfo.InvariantCulture).ToString("F2", CultureInfo.InvariantCulture);
+                    Height = float.Parse(Height, CultureInfo.InvariantCulture).ToString("F2", CultureInfo.InvariantCulture);
                 }
             }
         }
