@@ -50,8 +50,7 @@ namespace pDocDuoAdministrator
         {
             try
             {
-                // On the first call, the object is only created and Enable is not set. The display
-                // changes only from the second call onward.
+                // On the first call, the object is created before Enable is set.
                 if (null == m_GemViewDisplay)
                 {
                     m_GemViewDisplay = new GemViewDisplay();
@@ -59,14 +58,22 @@ namespace pDocDuoAdministrator
                             where pi.GetGetMethod() != null
                             select new { Property = pi.Name, Value = pi.GetGetMethod().Invoke(m_GemViewDisplay, null).ToString() };
                 }
-                else
                 {
                     // Enable is set on a separate thread. This method returns true before the
-                    // change happens, and this catch block does not see exceptions thrown on that
-                    // thread.
+                    // change happens; exceptions thrown on that thread are logged there.
                     new Thread(() =>
                     {
-                        m_GemViewDisplay.Enable = false;
+                        try
+                        {
+                            m_GemViewDisplay.Enable = false;
+                        }
+                        catch (Exception ex)
+                        {
+                            if (log.IsDebugEnabled)
+                            {
+                                log.Debug("DisableGemView :: EXCEPTION =" + ex.Message);
+                            }
+                        }
                     }).Start();
                 }
                 return true;
@@ -93,13 +100,22 @@ namespace pDocDuoAdministrator
                             where pi.GetGetMethod() != null
                             select new { Property = pi.Name, Value = pi.GetGetMethod().Invoke(m_GemViewDisplay, null).ToString() };
                 }
-                else
                 {
-                    // Works the same way as in DisableGemView: it returns right away, and this try
-                    // does not cover errors on the new thread.
+                    // Works the same way as in DisableGemView: it returns right away, and errors
+                    // on the new thread are logged there.
                     new Thread(() =>
                     {
-                        m_GemViewDisplay.Enable = true;
+                        try
+                        {
+                            m_GemViewDisplay.Enable = true;
+                        }
+                        catch (Exception ex)
+                        {
+                            if (log.IsDebugEnabled)
+                            {
+                                log.Debug("EnableGemView :: EXCEPTION =" + ex.Message);
+                            }
+                        }
                     }).Start();
                 }
                 return true;

@@ -10,6 +10,7 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using pDocDuoAutomaticOriginator;
 using pDocDuoConfigurationData;
+using TopazTabletCapture;
 using Xunit;
 
 namespace pDocSignerDuo.Tests
@@ -179,13 +180,16 @@ namespace pDocSignerDuo.Tests
         [Fact]
         public void WithOperatorConfirmationConfirmSaveStoresTheDocumentTheSignerFinished()
         {
-            Configure("OperatorConfirmation", "1");
+            Configure("OperatorConfirmation", "1", "DisablePenInput", "1");
             string pdf = Push();
             WriteSidecar(pdf, false);
             signer.Send("DONE");
             var button = Ui.Control<Button>(form, "btnSaveSignedDoc");
             for (int i = 0; i < 50 && button.Text != "Confirm Save"; i++) Ui.Run(() => Ui.Pump(100));
             Assert.Equal("Confirm Save", button.Text);
+            bool penInput = new GemViewDisplay().Enable;   // the setting turns it off once the signer is done
+            new GemViewDisplay().Enable = true;
+            Assert.False(penInput);
             Assert.Empty(Filed("Unsigned"));
 
             Ui.Run(() => Ui.Click(form, "btnSaveSignedDoc"));
