@@ -118,24 +118,23 @@ namespace pDocDuoAdministrator
                 {
                     if (_screenDPIX == 96)
                     {
-                        if (_MaxValue == 1366 && _MinValue == 786) //to check weather it is gemview for this resolution.                           
+                        if (_MaxValue == 1366 && _MinValue == 768) //to check weather it is gemview for this resolution.                           
                         {
                             _isGemView = true;
                         }
                     }
                     else if (_screenDPIX == 120)
                     {
-                        // Upper bounds are 1366 × 1.25 ≈ 1708 and 786 × 1.25 ≈ 960. The 786 short
-                        // side is matched exactly, so a panel reporting a short side of 768 will
-                        // not match at 96 DPI.
-                        if ((_MaxValue >= 1366 && _MaxValue <= 1708) && (_MinValue >= 786 && _MinValue <= 960))
+                        // Upper bounds are 1366 × 1.25 ≈ 1708 and 768 × 1.25 = 960. The 768 short
+                        // side is matched exactly at 96 DPI.
+                        if ((_MaxValue >= 1366 && _MaxValue <= 1708) && (_MinValue >= 768 && _MinValue <= 960))
                         {
                             _isGemView = true;
                         }
                     }
                     else if (_screenDPIX == 144)
                     {
-                        if ((_MaxValue >= 1366 && _MaxValue <= 2049) && (_MinValue >= 786 && _MinValue <= 1152))
+                        if ((_MaxValue >= 1366 && _MaxValue <= 2049) && (_MinValue >= 768 && _MinValue <= 1152))
                         {
                             _isGemView = true;
                         }
@@ -143,14 +142,14 @@ namespace pDocDuoAdministrator
                     else if (_screenDPIX == 168)
                     {
 
-                        if ((_MaxValue >= 1366 && _MaxValue <= 2391) && (_MinValue >= 786 && _MinValue <= 1344))
+                        if ((_MaxValue >= 1366 && _MaxValue <= 2391) && (_MinValue >= 768 && _MinValue <= 1344))
                         {
                             _isGemView = true;
                         }
                     }
                     else if (_screenDPIX == 192)
                     {
-                        if (_MaxValue == 1366 && _MinValue == 786) //to check weather it is gemview for this resolution.                           
+                        if (_MaxValue == 1366 && _MinValue == 768) //to check weather it is gemview for this resolution.                           
                         {
                             _isGemView = true;
                         }
