@@ -68,7 +68,6 @@ namespace pDocDuoManualOriginator
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         private const Int32 _MaxLength = 16;
 
-        //Case - 1534 && 3348
         public static Dictionary<string, string> _uniqueIden = null;
 
         private static int _xScale = 0;
@@ -127,7 +126,6 @@ namespace pDocDuoManualOriginator
         private Boolean _standard;
         private Boolean _showSignatureStamp;
 
-        //Case - 3517
         private Boolean _storeSignDoc;
         private Boolean _auditXMLFiles;
 
@@ -148,10 +146,8 @@ namespace pDocDuoManualOriginator
         private ToolStripItem _removeDocumentFromList;
         private String _fileCreatedPath = string.Empty;
 
-        //Case - 3705
         private Boolean _checkPrinterStatus;
 
-        //Case 3894
         private bool _disGemviewWhenExiting;
         private bool _disableGemView;
         
@@ -163,11 +159,9 @@ namespace pDocDuoManualOriginator
         //GV EnableDisable
         private TTCGVEnableDisable _ttcGVEnableDisable;
 
-        //Case - 3550
         private float _screenDPIX;
         private float _screenDPIY;
 
-        //Case - 3550
         public bool _isPrimary = true;
         #endregion
 
@@ -177,12 +171,10 @@ namespace pDocDuoManualOriginator
 		{
 			InitializeComponent();
 
-            //Case - 3487
             _caption = "pDoc Signer Duo Manual Originator";
             _productMode = "pDoc Signer Duo";
             _msg_TD_missing = "Cannot find the pDoc Signer Duo TD application to continue the signing process.  Please contact technical support.";
 
-            //Case - 3550
             int screenWidth = Screen.PrimaryScreen.Bounds.Width;
             Graphics g = this.CreateGraphics();
             try
@@ -223,7 +215,6 @@ namespace pDocDuoManualOriginator
                 // monitor checks run.
                 System.Threading.Thread.Sleep(800);
 
-                //Case - 3487
                 _tabletDisplayAppName = "sytaNor";
 
                 _msg_client_not_Available = _caption + " could not find a GemView Tablet Display attached. Check and try again.";
@@ -236,11 +227,9 @@ namespace pDocDuoManualOriginator
                 this.Text = _caption;
                 _firstPush = true;
 
-                //Case - 3851
                 PenDisplay oPenDisplay = new PenDisplay();
 
                 frmWait oWait = new frmWait();
-                //Case - 3550
                 oWait._caption = _caption;
                 oWait._screenDPIX = _screenDPIX;
                 oWait.Show();
@@ -480,7 +469,6 @@ namespace pDocDuoManualOriginator
             return DisplayConnected;
         }
 
-        //Case - 3083
         private void _removeDocumentFromList_Click(object sender, EventArgs e)
         {
             DialogResult result = MessageBox.Show(MSG_DEL_PUSHDOC, _caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -497,7 +485,6 @@ namespace pDocDuoManualOriginator
             }
         }
 
-        //Case - 3083
         private void lstDocuments_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button != MouseButtons.Right)
@@ -554,7 +541,6 @@ namespace pDocDuoManualOriginator
                             {
                                 foreach (ListViewItem item in lvwDocuments.Items)
                                 {
-                                    //Case - 3811
                                     if (!(item.BackColor == Color.FromArgb(255, 255, 102) || item.BackColor == Color.FromArgb(113, 212, 69) || item.BackColor == Color.FromArgb(243, 78, 78)))
                                     {
                                         ListViewItem.ListViewSubItemCollection item_Collection = item.SubItems;
@@ -633,13 +619,11 @@ namespace pDocDuoManualOriginator
                 OpenFileDialog openFileDialog = new OpenFileDialog();
                 openFileDialog.Filter = "PDF Files|*.pdf";
                 openFileDialog.Title = "Select a file";
-                //Case - 4363
                 openFileDialog.InitialDirectory = _selectionFolderPath;
                 DialogResult result = openFileDialog.ShowDialog();
 
                 if (result == DialogResult.OK)
                 {
-                    //Case - 3205 - start
                     FileInfo fileinfo = new FileInfo(openFileDialog.FileName);
                     if (fileinfo.IsReadOnly == true)
                     {
@@ -647,20 +631,16 @@ namespace pDocDuoManualOriginator
                     }
                     else
                     {
-                        //Case - 3205 - end
                         string fileName = Path.GetFileNameWithoutExtension(openFileDialog.FileName);
-                        //Case - 3703
                         if (fileName.Contains('~'))
                         {
                             ShowMessage(MSG_DOCUMENT_NAME_SPECIAL_CHAR, false);
                             return;
                         }
-                        //Case - 3083
                         if (lstDocuments.Items.Count == 0)
                         {
                             if (_displayFullPath == true)
                             {
-                                //Case - 3004
                                 pListBoxItem objPListBoxItem = new pListBoxItem();
                                 objPListBoxItem.itemText = openFileDialog.FileName;
                                 objPListBoxItem.itemValue = openFileDialog.FileName;
@@ -668,7 +648,6 @@ namespace pDocDuoManualOriginator
                             }
                             else
                             {
-                                //Case - 3004
                                 string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(openFileDialog.FileName);
                                 pListBoxItem objPListBoxItem = new pListBoxItem();
                                 objPListBoxItem.itemText = fileNameWithoutExtension;
@@ -696,7 +675,6 @@ namespace pDocDuoManualOriginator
                             {
                                 if (_displayFullPath == true)
                                 {
-                                    //Case - 3004
                                     pListBoxItem objPListBoxItem = new pListBoxItem();
                                     objPListBoxItem.itemText = openFileDialog.FileName;
                                     objPListBoxItem.itemValue = openFileDialog.FileName;
@@ -704,7 +682,6 @@ namespace pDocDuoManualOriginator
                                 }
                                 else
                                 {
-                                    //Case - 3004
                                     string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(openFileDialog.FileName);
                                     pListBoxItem objPListBoxItem = new pListBoxItem();
                                     objPListBoxItem.itemText = fileNameWithoutExtension;
@@ -722,7 +699,6 @@ namespace pDocDuoManualOriginator
                                 lstDocuments.Items.RemoveAt(lstDocuments.Items.Count - 1);
                                 if (_displayFullPath == true)
                                 {
-                                    //Case - 3004
                                     pListBoxItem objPListBoxItem = new pListBoxItem();
                                     objPListBoxItem.itemText = openFileDialog.FileName;
                                     objPListBoxItem.itemValue = openFileDialog.FileName;
@@ -730,7 +706,6 @@ namespace pDocDuoManualOriginator
                                 }
                                 else
                                 {
-                                    //Case - 3004
                                     string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(openFileDialog.FileName);
                                     pListBoxItem objPListBoxItem = new pListBoxItem();
                                     objPListBoxItem.itemText = fileNameWithoutExtension;
@@ -762,7 +737,6 @@ namespace pDocDuoManualOriginator
                     log.Debug("ORIGINATOR :: in PushDoc");
                 }
                 
-                //Case 3336
                 if (lstDocuments.SelectedItem == null)
                 {
                     ShowMessage(MSG_DOCUMENT_SELECT_NULL, false);
@@ -897,7 +871,6 @@ namespace pDocDuoManualOriginator
 
                 DirectoryInfo _assemblyPathObj = new DirectoryInfo(_assemblyPath);
 
-                //Case - 3093
                 string _assemblyAppPath = _assemblyPathObj + "\\Push Documents";
                 try
                 {
@@ -929,7 +902,6 @@ namespace pDocDuoManualOriginator
                         }
                         else
                         {
-                            //Case 3417 - Start
                             _pdfName = Path.GetFileNameWithoutExtension(PDFFilePath);
                         }
                     }
@@ -959,7 +931,6 @@ namespace pDocDuoManualOriginator
                         }
                         else
                         {
-                            //Case 3417
                             _pdfName = Path.GetFileNameWithoutExtension(PDFFilePath);
                         }
                     }
@@ -998,13 +969,11 @@ namespace pDocDuoManualOriginator
                     }
                     else
                     {
-                        //Case 3417
                         _pdfName = Path.GetFileNameWithoutExtension(PDFFilePath);
                     }
                 }
                 else
                 {
-                    //Case 3417
                     _pdfName = Path.GetFileNameWithoutExtension(PDFFilePath);
                 }
 
@@ -1025,7 +994,6 @@ namespace pDocDuoManualOriginator
 
                 LoadFieldDefFilesFolderPath();
 
-                //Case - 1534 && 3348
                 if (_enableAutosigInsert)
                 {
                     String _dir, _xmlfilePath, _destDocDir;
@@ -1043,7 +1011,6 @@ namespace pDocDuoManualOriginator
                         log.Debug("Before adding signature field.");
                     }
 
-                    //Case - 3651
                     var filename = Path.GetFileNameWithoutExtension(PDFFilePath);
 
 
@@ -1058,7 +1025,6 @@ namespace pDocDuoManualOriginator
                     {
                         LoadUniqueIdentifiers();
 
-                        //Case - 3651
                         var queries = _uniqueIden.Where(i => filename.ToUpper().Contains(i.Key.ToUpper())).ToList();
                         if (queries != null && queries.Count > 0)
                         {
@@ -1097,7 +1063,6 @@ namespace pDocDuoManualOriginator
                                 return;
                             }
 
-                            //Case 3678
                             if (!string.IsNullOrEmpty(onj.fldAddFailMsg))
                             {
                                 LogSkippedFlds(onj.fldAddFailMsg);
@@ -1136,7 +1101,6 @@ namespace pDocDuoManualOriginator
 
                         _listSignatureProperties = onj._SignatureFieldsList;
 
-                        //Case 3678
                         if (!string.IsNullOrEmpty(onj.fldAddFailMsg))
                         {
                             LogSkippedFlds(onj.fldAddFailMsg);
@@ -1285,7 +1249,6 @@ namespace pDocDuoManualOriginator
                 }
                 _sendingTime = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                 _sentPDFFileName = _transferPDFPath;
-                //Case 3472
                 ListViewItem item1 = new ListViewItem(new String[] { _NewpdfName, _sendingTime, _pdfName });
                 ListViewItem listItem = lvwDocuments.Items.Insert(0, item1);
                 listItem.Checked = false;
@@ -1760,7 +1723,6 @@ namespace pDocDuoManualOriginator
                             }
                             else
                             {
-                                //Case - 3255
                                 chkboxSelectAll.Checked = false;
                                 chkboxSelectAll.Enabled = false;
                             }
@@ -1940,7 +1902,6 @@ namespace pDocDuoManualOriginator
                             lblTextMaxLength.Text = "(max " + _maxLength + ")";
                             txtAddOperatorName.MaxLength = _maxLength;
 
-                            //Case - 3550
                             if (_screenDPIX == 120 || _screenDPIX == 144 || _screenDPIX == 168 || _screenDPIX == 192 || _screenDPIX > 192)
                             {
                                 btnPushDoc.Location = new Point(btnPushDoc.Location.X, btnPushDoc.Location.Y - _xScale);
@@ -2026,7 +1987,6 @@ namespace pDocDuoManualOriginator
                     }
                     else if (!string.IsNullOrEmpty(_firstNameLabel) && string.IsNullOrEmpty(_lastNameLabel) && string.IsNullOrEmpty(_roomNumberLabel))
                     {
-                        //Case -3018
                         lblLastName.Visible = false;
                         txtLastName.Visible = false;
                         lblLastNameMaxLimit.Visible = false;
@@ -2051,7 +2011,6 @@ namespace pDocDuoManualOriginator
                     }
                     else if (string.IsNullOrEmpty(_firstNameLabel) && !string.IsNullOrEmpty(_lastNameLabel) && string.IsNullOrEmpty(_roomNumberLabel))
                     {
-                        //Case -3018
                         lblFirstName.Visible = false;
                         txtFirstName.Visible = false;
                         lblFirstNameMaxLimit.Visible = false;
@@ -2080,7 +2039,6 @@ namespace pDocDuoManualOriginator
                     }
                     else if (string.IsNullOrEmpty(_firstNameLabel) && string.IsNullOrEmpty(_lastNameLabel) && !string.IsNullOrEmpty(_roomNumberLabel))
                     {
-                        //Case -3018
                         lblFirstName.Visible = false;
                         txtFirstName.Visible = false;
                         lblFirstNameMaxLimit.Visible = false;
@@ -2106,7 +2064,6 @@ namespace pDocDuoManualOriginator
                     }
                     else if (!string.IsNullOrEmpty(_firstNameLabel) && !string.IsNullOrEmpty(_lastNameLabel) && string.IsNullOrEmpty(_roomNumberLabel))
                     {
-                        //Case -3018
                         lblRoomNumber.Visible = false;
                         txtRoomNumber.Visible = false;
                         lblRoomNumMaxLimit.Visible = false;
@@ -2126,7 +2083,6 @@ namespace pDocDuoManualOriginator
                     }
                     else if (string.IsNullOrEmpty(_firstNameLabel) && !string.IsNullOrEmpty(_lastNameLabel) && !string.IsNullOrEmpty(_roomNumberLabel))
                     {
-                        //Case -3018
                         lblFirstName.Visible = false;
                         txtFirstName.Visible = false;
                         lblFirstNameMaxLimit.Visible = false;
@@ -2156,7 +2112,6 @@ namespace pDocDuoManualOriginator
                     }
                     else if (!string.IsNullOrEmpty(_firstNameLabel) && string.IsNullOrEmpty(_lastNameLabel) && !string.IsNullOrEmpty(_roomNumberLabel))
                     {
-                        //Case -3018
                         lblLastName.Visible = false;
                         txtLastName.Visible = false;
                         lblLastNameMaxLimit.Visible = false;
@@ -2232,7 +2187,6 @@ namespace pDocDuoManualOriginator
             {
                 System.Diagnostics.Process pDocSignerUI = new System.Diagnostics.Process();
                 
-                //Case - 3695
                 pDocSignerUI.StartInfo.FileName = System.Windows.Forms.Application.StartupPath + "\\pDoc Signer\\pDoc Signer.exe";
                 // The arguments are the temp path, two flags set to "true", and the display name.
                 // Quotes keep paths with spaces as single arguments.
@@ -2294,7 +2248,6 @@ namespace pDocDuoManualOriginator
                     log.Debug("CheckClientBusyStatus :: Application name received from client = " + _runningAppName);
                 }
 
-                //Case - 3083
                 if (_runningAppName == "TDAPP")
                 {
                     return true;
@@ -2404,11 +2357,9 @@ namespace pDocDuoManualOriginator
                 string _displayDocFullPathNode = "pDocDuoInformation/DocumentOptions/DisplayDocFullPath";
                 string _defaultDocPathforOriginatorNode = "pDocDuoInformation/DocumentOptions/OriginatorDefaultDocPath";
 
-                //Case - 3517
                 string _storeSignDocNode = "pDocDuoInformation/DocumentOptions/StoreSignedDocument";
                 string _auditXMLFilesNode = "pDocDuoInformation/DocumentOptions/IncludeAuditXMLFiles";
 
-                //Case - 3670
                 string _OriginatorFileNamingOptionNode = "pDocDuoInformation/FileNaming/FileNamingOption";
                 string _firstNameLabelNode = "pDocDuoInformation/FileNaming/FirstNameLabel";
                 string _lastNameLabelNode = "pDocDuoInformation/FileNaming/LastNameLabel";
@@ -2433,7 +2384,6 @@ namespace pDocDuoManualOriginator
                 string _operatorPrintOption = "pDocDuoInformation/Operator/DocumentPrintOption";
                 string _operatorDisplayPrintDialog = "pDocDuoInformation/Operator/DisplayPrintDialog";
 
-                //Case - 3705
                 string _operatorCheckPrinterStatus = "pDocDuoInformation/Operator/PrinterStatus";
                 string _operatorNumCopiesToPrint = "pDocDuoInformation/Operator/NumCopiesToPrint";
 
@@ -2443,10 +2393,8 @@ namespace pDocDuoManualOriginator
                 string _operatePenIndependently = "pDocDuoInformation/Signer/OperatePenIndependently";
                 string _gvSelectedMonitorNumberNode = "pDocDuoInformation/Signer/GVTDMonitorNumber";
 
-                //Case - 3848
                 string _showSignatureStampNode = "pDocDuoInformation/AddFields/ShowSignatureStamp";
 
-                //Case 3894
                 string _disableGemViewWhenExiting = "pDocDuoInformation/IdleDisplayPresentation/DisableGemViewWhenExiting";
 
                 // Read StorageFolderPath node
@@ -2459,7 +2407,6 @@ namespace pDocDuoManualOriginator
                 {
                     _storageFolderPath = "%USERPROFILE%\\Documents\\" + _productMode + "\\";
                 }
-                //Case 3417
                 if (!Directory.Exists(Environment.ExpandEnvironmentVariables(_storageFolderPath)))
                 {
                     Directory.CreateDirectory(Environment.ExpandEnvironmentVariables(_storageFolderPath));
@@ -2500,7 +2447,6 @@ namespace pDocDuoManualOriginator
                     _displayFullPath = true;
                 }
 
-                //Case - 3517
                 XmlNode storeSignDocNode = xmlDoc.SelectSingleNode(_storeSignDocNode);
                 if (storeSignDocNode.InnerText == "1")
                 {
@@ -2577,7 +2523,6 @@ namespace pDocDuoManualOriginator
                     _stdDocumentName = stdDocNameNode.InnerText;
                 }
 
-                //Case - 3670
 
                 // Read FirstNameLabel node
                 XmlNode firstNameNode = xmlDoc.SelectSingleNode(_firstNameLabelNode);
@@ -2612,7 +2557,6 @@ namespace pDocDuoManualOriginator
                         _appendDateTime = false;
                     }
 
-                    //Case - 3477
                     if (appDTNode.InnerText == "2")
                     {
                         _appendDateSerialNo = true;
@@ -2646,7 +2590,6 @@ namespace pDocDuoManualOriginator
                         _displayPrintDialog = false;
                 }
 
-                //Case - 3705
                 XmlNode operatorCheckPrinterStatusNode = xmlDoc.SelectSingleNode(_operatorCheckPrinterStatus);
                 if (operatorCheckPrinterStatusNode != null)
                 {
@@ -2735,7 +2678,6 @@ namespace pDocDuoManualOriginator
 
                 // Read DocumentList node
                 XmlNode docListNode = xmlDoc.SelectSingleNode(_documentListNode);
-                //Case - 3083
 
                 if (docListNode.HasChildNodes)
                 {
@@ -2745,7 +2687,6 @@ namespace pDocDuoManualOriginator
                     {
                         XmlNode innerNode = docListNode.ChildNodes[node];
 
-                        //Case - 3004
                         if (_displayFullPath == true)
                         {
                             pListBoxItem objPListBoxItem = new pListBoxItem();
@@ -2770,7 +2711,6 @@ namespace pDocDuoManualOriginator
                     // not written back to the config here.
                     if (!string.IsNullOrEmpty(_defaultDocPath))
                     {
-                        //Case - 3004
                         if (_displayFullPath == true)
                         {
                             pListBoxItem objPListBoxItem = new pListBoxItem();
@@ -2790,7 +2730,6 @@ namespace pDocDuoManualOriginator
                     }
                 }
 
-                //Case - 1534 && 3348
                 XmlNode enableAutosigInsert = xmlDoc.SelectSingleNode(_enableAutosigInsertNode);
                 if (enableAutosigInsert != null)
                 {
@@ -2805,7 +2744,6 @@ namespace pDocDuoManualOriginator
                     _FieldDefFilePath = Convert.ToString(fldDefFilePath.InnerText);
                 }
 
-                //Case - 3848
                 XmlNode _showSignatureStampNode1 = xmlDoc.SelectSingleNode(_showSignatureStampNode);
                 if (_showSignatureStampNode1 != null)
                 {
@@ -3125,7 +3063,6 @@ namespace pDocDuoManualOriginator
                         if (MessageBox.Show(MSG_FILEOVERWRITE, _caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.No)
                         {
                             frmFileName fmf = new frmFileName();
-                            //Case - 3550
                             fmf._screenDPIX = _screenDPIX;
                             fmf.storagePath = storagePath;
                             fmf.ShowDialog(this);
@@ -3233,7 +3170,6 @@ namespace pDocDuoManualOriginator
                                     string _NewxmlFilePath = Path.ChangeExtension(sentPDFFileName, ".xml");
                                     string signStatus = GetSignStatusFromparameterfile(_NewxmlFilePath);
                                     string docPath = GetApplicationPath() + "\\Documents";
-                                    //Case 3417 - Start
                                     if (!Directory.Exists(docPath))
                                     {
                                         Directory.CreateDirectory(docPath);
@@ -3243,7 +3179,6 @@ namespace pDocDuoManualOriginator
                                     // (standard name, operator text or name fields). The saved
                                     // file takes that name, not the original file name.
                                     string _NewFileName = UpdatePDFFileName(_currentDateTime, sentPDFFileName, item.SubItems[2].Text, receivedMessage);
-                                    //Case 3417 - End 
 
                                     string pdfStorageFilename = sentPDFFileName.Remove(sentPDFFileName.LastIndexOf('\\'));
                                     string xmlFilePath = pdfStorageFilename + "\\" + _sentPDFFileNameWithOutExtension + ".xml";
@@ -3287,7 +3222,6 @@ namespace pDocDuoManualOriginator
                                     {
                                         try
                                         {
-                                            //Case 3417 - Start
                                             if (_appendDateTime || _appendDateSerialNo)
                                             {
                                                 if (File.Exists(sentPDFFileName))
@@ -3302,7 +3236,6 @@ namespace pDocDuoManualOriginator
                                                     }
                                                 }
 
-                                                //Case - 3517
                                                 if (_auditXMLFiles == true)
                                                 {
                                                     if (File.Exists(xmlFilePath))
@@ -3323,7 +3256,6 @@ namespace pDocDuoManualOriginator
                                                     }
                                                 }
 
-                                                //Case - 3517
                                                 if (_auditXMLFiles == true)
                                                 {
                                                     if (File.Exists(xmlFilePath))
@@ -3333,7 +3265,6 @@ namespace pDocDuoManualOriginator
                                                     }
                                                 }
                                             }
-                                            //Case 3417 - End
                                         }
                                         catch (Exception exp)
                                         {
@@ -3355,7 +3286,6 @@ namespace pDocDuoManualOriginator
                                     {
                                         try
                                         {
-                                            //Case 3417 - Start
                                             if (_appendDateTime || _appendDateSerialNo)
                                             {
                                                 if (File.Exists(sentPDFFileName))
@@ -3367,7 +3297,6 @@ namespace pDocDuoManualOriginator
                                                     }
                                                 }
 
-                                                //Case - 3517
                                                 if (_auditXMLFiles == true)
                                                 {
                                                     if (File.Exists(xmlFilePath))
@@ -3388,7 +3317,6 @@ namespace pDocDuoManualOriginator
                                                     }
                                                 }
 
-                                                //Case - 3517
                                                 if (_auditXMLFiles == true)
                                                 {
                                                     if (File.Exists(xmlFilePath))
@@ -3398,7 +3326,6 @@ namespace pDocDuoManualOriginator
                                                     }
                                                 }
                                             }
-                                            //Case 3417 - End
                                         }
                                         catch (Exception exp)
                                         {
@@ -3413,7 +3340,6 @@ namespace pDocDuoManualOriginator
                                             return;
                                         }
                                     }
-                                    //Case 3417
                                     if (_storeSignDoc == true)
                                     {
                                         if (signStatus == "1")
@@ -3655,7 +3581,6 @@ namespace pDocDuoManualOriginator
                     // range (1 to pageCount) when no dialog is shown.
                     int pageCount = _reader.NumberOfPages;
 
-                    //Case - 3670
                     if (_reader != null)
                     {
                         _reader.Close();
@@ -3732,7 +3657,6 @@ namespace pDocDuoManualOriginator
                     PrintForm frmPrint = new PrintForm();
                     frmPrint._caption = _caption;
                     
-                    //Case - 3092
                     frmPrint._numCopiesToPrint = _numCopiesToPrint;
 
                     frmPrint.Location = Screen.AllScreens[0].WorkingArea.Location;
@@ -3741,7 +3665,6 @@ namespace pDocDuoManualOriginator
                     {
                         if (result == DialogResult.OK)
                         {
-                            //Case - 3092
                             PdfPrint printObj = new PdfPrint(pdfPath, frmPrint.FromPage, frmPrint.ToPage, _openPwd);
                             try
                             {
@@ -3825,7 +3748,6 @@ namespace pDocDuoManualOriginator
 
                 System.Diagnostics.Process pDocSignerUI = new System.Diagnostics.Process();
 
-                //Case - 3695
                 pDocSignerUI.StartInfo.FileName = System.Windows.Forms.Application.StartupPath + "\\pDoc Signer\\pDoc Signer.exe";
                 // The same viewer is called with both flags "false" for the stored result.
                 pDocSignerUI.StartInfo.Arguments = '"' + pdfPath + '"' + " " + "false" + " " + "false" + " " + '"' + filename + '"';
@@ -4104,7 +4026,6 @@ namespace pDocDuoManualOriginator
             }
         }
 
-        //Case - 1534 && 3348
         private void LoadUniqueIdentifiers()
         {
             try
@@ -4157,7 +4078,6 @@ namespace pDocDuoManualOriginator
                     string fieldDefFilePathKeywordNode = "pDocDuoInformation/AddFields/FieldDefinitionFolderPath";
                     string enableAutosigInsertNode = "pDocDuoInformation/AddFields/AddSignaturefields";
 
-                    //Case - 3848
                     string showSignatureStampNode = "pDocDuoInformation/AddFields/ShowSignatureStamp";
                     
                     // These settings are re-read on every push, so changes made in the
@@ -4174,7 +4094,6 @@ namespace pDocDuoManualOriginator
                         _FieldDefFilePath = Convert.ToString(fldDefFilePath.InnerText);
                     }
 
-                    //Case - 3848
                     XmlNode showSignatureStamp = xmlDoc.SelectSingleNode(showSignatureStampNode);
                     if (showSignatureStamp != null)
                     {
@@ -4220,7 +4139,6 @@ namespace pDocDuoManualOriginator
                         while (true)
                         {
                             SecureForm frmset = new SecureForm();
-                            //Case - 3550
                             frmset._screenDPIX = _screenDPIX;
                             DialogResult result = frmset.ShowDialog();
                             System.Threading.Thread.Sleep(1000);
@@ -4433,7 +4351,6 @@ namespace pDocDuoManualOriginator
             string savedPDFFilePath = string.Empty;
             try
             {
-                //Case 3417
                 var path = System.Environment.ExpandEnvironmentVariables(_storageFolderPath);
                 string receivedFilePath = path + @"Cancelled";
                 try
@@ -4463,7 +4380,6 @@ namespace pDocDuoManualOriginator
                         File.Copy(sentPDFFileName, receivedFilePath, true);
                     }
 
-                    //Case 3417
                     string docPath = GetApplicationPath() + @"\Documents\Cancelled";
                     
                     // With StoreSignedDocument on, a second copy goes under Documents\<outcome> in
@@ -4544,7 +4460,6 @@ namespace pDocDuoManualOriginator
             string savedPDFFilePath = string.Empty;
             try
             {
-                //Case 3417
                 var path = System.Environment.ExpandEnvironmentVariables(_storageFolderPath);
                 string receivedFilePath = path + @"Terminated";
                 try
@@ -4562,7 +4477,6 @@ namespace pDocDuoManualOriginator
                     }
                     receivedFilePath = _storageFolderPath;
                 }
-                //Case 3417 - End
 
                 receivedFilePath = receivedFilePath + "\\" + PDFFileName + ".pdf";
 
@@ -4573,7 +4487,6 @@ namespace pDocDuoManualOriginator
                         File.Copy(sentPDFFileName, receivedFilePath, true);
                     }
 
-                    //Case 3417
                     string docPath = GetApplicationPath() + @"\Documents\Terminated";
 
                     if (_storeSignDoc == true)
@@ -4594,7 +4507,6 @@ namespace pDocDuoManualOriginator
                             string pdfSavedPath = GetApplicationPath() + @"\Documents";
                             docPath = pdfSavedPath;
                         }
-                        //Case 3417 - End
 
                         docPath = docPath + "\\" + PDFFileName + ".pdf";
 
@@ -4640,7 +4552,6 @@ namespace pDocDuoManualOriginator
             string savedPDFFilePath = string.Empty;
             try
             {
-                //Case 3417
                 var path = System.Environment.ExpandEnvironmentVariables(_storageFolderPath);
                 string receivedFilePath = path + @"Error";
                 try
@@ -4658,7 +4569,6 @@ namespace pDocDuoManualOriginator
                     }
                     receivedFilePath = _storageFolderPath;
                 }
-                //Case 3417 - End
 
                 receivedFilePath = receivedFilePath + "\\" + PDFFileName + ".pdf";
 
@@ -4669,7 +4579,6 @@ namespace pDocDuoManualOriginator
                         File.Copy(sentPDFFileName, receivedFilePath, true);
                     }
 
-                    //Case 3417
                     string docPath = GetApplicationPath() + @"\Documents\Error";
 
                     if (_storeSignDoc == true)
@@ -4690,7 +4599,6 @@ namespace pDocDuoManualOriginator
                             string pdfSavedPath = GetApplicationPath() + @"\Documents";
                             docPath = pdfSavedPath;
                         }
-                        //Case 3417 - End
 
                         docPath = docPath + "\\" + PDFFileName + ".pdf";
 
@@ -4736,7 +4644,6 @@ namespace pDocDuoManualOriginator
             string savedPDFFilePath = string.Empty;
             try
             {
-                //Case 3417 - Start
                 var path = System.Environment.ExpandEnvironmentVariables(_storageFolderPath);
                 string receivedFilePath = path + @"Timedout";
                 try
@@ -4754,7 +4661,6 @@ namespace pDocDuoManualOriginator
                     }
                     receivedFilePath = _storageFolderPath;
                 }
-                //Case 3417 - End
 
                 receivedFilePath = receivedFilePath + "\\" + PDFFileName + ".pdf";
 
@@ -4765,7 +4671,6 @@ namespace pDocDuoManualOriginator
                         File.Copy(sentPDFFileName, receivedFilePath, true);
                     }
 
-                    //Case 3417
                     string docPath = GetApplicationPath() + @"\Documents\Timedout";
 
                     if (_storeSignDoc == true)
@@ -4786,7 +4691,6 @@ namespace pDocDuoManualOriginator
                             string pdfSavedPath = GetApplicationPath() + @"\Documents";
                             docPath = pdfSavedPath;
                         }
-                        //Case 3417 - End
 
                         docPath = docPath + "\\" + PDFFileName + ".pdf";
 
@@ -4835,7 +4739,6 @@ namespace pDocDuoManualOriginator
             return savedPDFFilePath;
         }
 
-        //Case - 3670
         private void LoadConfigurationDataFromXMLFile()
         {
             try
@@ -5004,7 +4907,6 @@ namespace pDocDuoManualOriginator
             return false;
         }
 
-        //Case - 3550
         private void ResizeForm()
         {
             try

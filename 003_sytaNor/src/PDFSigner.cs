@@ -85,7 +85,7 @@ namespace sytaNor
                 _pencilLines = new List<Point[]>();
                 _IsPencilDraw = false;
                 _scrollBarOption = "2";
-                _scrollBarWidth = 17;//5.1.46_12 SCROLL BAR HIDDEN
+                _scrollBarWidth = 17;
                 _toolStrip3Width = toolStrip3.Width;
             }
             catch (System.Exception ex)
@@ -113,7 +113,6 @@ namespace sytaNor
                 {
                     log.Debug("In PDFSigner_Load");
                 }
-                //5.1.74_1,5.1.75_2-Start
                 // The listener is created once; after each message WaitForConnectionCallBack
                 // listens again.
                 if (_pipeServer == null)
@@ -121,18 +120,15 @@ namespace sytaNor
                     _pipeServer = new NamedPipeServerStream("pDocNPIPE2", PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                     _pipeServer.BeginWaitForConnection(new AsyncCallback(WaitForConnectionCallBack), _pipeServer);
                 }
-                //5.1.74_1,5.1.75_2-End
                 _err_msg_exception = _caption + " is unable to complete this operation. The problem is ";
 
                 _videoFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + _productMode + "\\Idle Display\\Video\\";
                 _configurationFilePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + _productMode + "\\ConfigurationData.xml";
-                //5.3.68_1 - dispose creategraphics fixing memoryleak - Start
                 using (Graphics g = this.CreateGraphics())
                 {
                     _screenDPIX = g.DpiX;
                     _screenDPIY = g.DpiY;
                 }
-                //5.3.68_1 - dispose creategraphics fixing memoryleak- End
 
                 if (_SigningScreen)
                 {
@@ -355,7 +351,6 @@ namespace sytaNor
                 if (_SigningScreen)
                 {
                     _IsPencilDraw = false;
-                    //5.1.74_1,5.1.75_2-Start
                     if (_pipeServer != null)
                     {
                         if (_pipeServer.IsConnected)
@@ -365,7 +360,6 @@ namespace sytaNor
                         _pipeServer.Close();
                         _pipeServer = null;
                     }
-                    //5.1.74_1,5.1.75_2-End
                     DeleteTempFile();
 
                     if (e.CloseReason == CloseReason.UserClosing && _CheckUserClose == false)
@@ -427,12 +421,11 @@ namespace sytaNor
         }
         #region Named pipe events
 
-        //5.1.74_1,5.1.75_2-Start
         private void WaitForConnectionCallBack(IAsyncResult iar)
         {
             bool received = false;
             try
-            {//5.1.94.24529 Start
+            {
                 if (_pipeServer == null)
                 {
                     if (log.IsDebugEnabled)
@@ -441,14 +434,13 @@ namespace sytaNor
                     }
                     StartHomeScreen();
                     return;
-                }//5.1.94.24529 End
+                }
                 // Get the pipe
                 NamedPipeServerStream pipeServer = (NamedPipeServerStream)iar.AsyncState;
                 // End waiting for the connection
                 pipeServer.EndWaitForConnection(iar);
                 received = true;
 
-                //5.1.102.3_4(25859)_2
                 byte[] buffer = new byte[800];
 
                 // The originator closes its end after writing, so the message is read to the end.
@@ -536,7 +528,6 @@ namespace sytaNor
                             //Check for un-signed signature field
                             if (_CheckSignatureSpots && _reader != null)
                             {
-                                //5.3.73_1 -Finishing current signing doesn't allow cancel button - Start
                                 if (_reader.AcroFields.GetBlankSignatureNames().Count > 0)
                                 {
                                     int count = 0;
@@ -562,7 +553,6 @@ namespace sytaNor
                                 {
                                     Invoke(new MethodInvoker(ShowConfirmationMessage));
                                 }
-                                //5.3.73_1 -Finishing current signing doesn't allow cancel button - End
                             }
                             else
                             {
@@ -691,7 +681,6 @@ namespace sytaNor
                         //Check for un-signed signature field
                         if (_CheckSignatureSpots && _reader != null)
                         {
-                            //5.3.73_1 -Finishing current signing doesn't allow cancel button - Start
                             if (_reader.AcroFields.GetBlankSignatureNames().Count > 0)
                             {
                                 int count = 0;
@@ -730,7 +719,6 @@ namespace sytaNor
                                 {
                                     Invoke(new MethodInvoker(SaveSignedPDFDocument));
                                 }
-                                //5.3.73_1 -Finishing current signing doesn't allow cancel button - End
                             }
                             else
                             {
@@ -804,7 +792,7 @@ namespace sytaNor
                         _tabletDisplaySerialNumber = args_split[3];
                         _ScreenNum = Convert.ToInt32(args_split[4]);
                         _OskValue = args_split[5];
-                        string[] newSigFields = args_split[6].Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries); // 1752: New approach for the multisigner option
+                        string[] newSigFields = args_split[6].Split(new char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
                         _listNewSigFields = new List<String>();
                         foreach (string sigField in newSigFields.ToList())
                         {
@@ -868,12 +856,11 @@ namespace sytaNor
                 }
             }
         }
-        //5.1.74_1,5.1.75_2-End
         private void AsyncSend(IAsyncResult iar)
         {
             try
             {
-                NamedPipeClientStream client = (NamedPipeClientStream)iar.AsyncState; //5.1.74_1,5.1.75_2
+                NamedPipeClientStream client = (NamedPipeClientStream)iar.AsyncState;
                 client.EndWrite(iar);
                 client.Flush();
                 client.Close();
