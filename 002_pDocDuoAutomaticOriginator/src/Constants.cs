@@ -14,7 +14,7 @@ namespace pDocDuoAutomaticOriginator
 
         // The signer's form-field rules (sytaNor): AcroFields field types, field flag (/Ff) bits,
         // the unchecked appearance name, and where its signature capture stores the signature
-        // data in a signed field (the names PDFSigner.4.cs writes).
+        // data in a signed field (the names PDFSigner.Signing.cs writes).
         public const int NFIELDTYPECHECKBOX = 2;
         public const int NFIELDTYPERADIOBUTTON = 3;
         public const int NFIELDTYPETEXTBOX = 4;
