@@ -156,7 +156,7 @@ namespace sytaNor
                 // parsed source.
                 File.Copy(_pdfFile, _orgPDFFile, true);
                 // Encrypt the document
-                PdfEncryptor.Encrypt(_reader, new FileStream(_orgPDFFile, FileMode.Create), null, null, 2308, true);
+                PdfEncryptor.Encrypt(_reader, new FileStream(_orgPDFFile, FileMode.Create), null, null, PdfWriter.ALLOW_PRINTING | PdfWriter.ALLOW_FILL_IN, true);
 
                 // The reader is closed here and again in finally, so Close must tolerate being
                 // called twice.
