@@ -1141,8 +1141,8 @@ namespace pDocDuoManualOriginator
                 {
                     _ttcGVEnableDisable = new TTCGVEnableDisable();
                     _ttcGVEnableDisable.CreateGVObject();
-                    bool _EnableGemViwe = _ttcGVEnableDisable.EnableGV();
-                    if (_EnableGemViwe == true)
+                    bool enableGemView = _ttcGVEnableDisable.EnableGV();
+                    if (enableGemView == true)
                     {
                         _disableGemView = false;
                     }

@@ -344,7 +344,6 @@ namespace sytaNor
                     EnableDisablePanels(true, false, false);//to enable and disable the panels.
                     pnlDefaultScreen.Width = this.Width;
                     pnlDefaultScreen.Height = this.Height - picGemLogo.Height - 8;
-                    pnlDefaultScreen.Left = pnlDefaultScreen.Left;
                     
                     lblCopryRight.Text = GetCopyrightText();
 
@@ -435,7 +434,6 @@ namespace sytaNor
 
                         pnlDefaultScreen.Width = this.Width;
                         pnlDefaultScreen.Height = this.Height - picGemLogo.Height;
-                        pnlDefaultScreen.Left = pnlDefaultScreen.Left;
                         picBoxLogo.Width = pnlDefaultScreen.Width;
                         // The height is applied only when positive, so a very small form cannot
                         // produce a negative picture box height.

@@ -692,7 +692,6 @@ namespace sytaNor
                 }
                 else if (this.Width < this.Height)
                 {
-                    int btnfirst = 0;
                     _orgMaxWidth = 1080;
                     btnScrollDown.Visible = false;
                     btnScrollUp.Visible = false;
@@ -742,7 +741,6 @@ namespace sytaNor
                                 btnClear.Width = 120;
                                 btnCancel.Width = 120;
                                 btnDone.Width = 120;
-                                toolStrip3.Width = toolStrip3.Width;
                             }
                         }
                         else if (_tabletDisplayName != "GemView 7 Tablet Display")
@@ -783,8 +781,7 @@ namespace sytaNor
                             {
                                 lblPages.Width = 200;
                                 // 200 / 1.3 = 153.85, which Convert.ToInt32 rounds to 154.
-                                btnfirst = System.Convert.ToInt32((float)lblPages.Width / (float)1.3);
-                                lblPages.Width = btnfirst;
+                                lblPages.Width = System.Convert.ToInt32(lblPages.Width / 1.3f);
                             }
                         }
                         else if (_tabletDisplayName != "GemView 7 Tablet Display")
@@ -792,10 +789,8 @@ namespace sytaNor
                             lblSep4.Width = scrollWidth / 4;
                             lblSep6.Width = pagesWidth / 4;
                             lblPages.Width = 200;
-                            btnfirst = System.Convert.ToInt32((float)lblPages.Width / (float)1.3);
-                            lblPages.Width = btnfirst;
+                            lblPages.Width = System.Convert.ToInt32(lblPages.Width / 1.3f);
                         }
-                        toolStrip3.Width = toolStrip3.Width;
                         toolStrip3.Left = this.Width - toolStrip3.Width;
                         // The cap is recalculated with 25 pixels of overlap instead of 5 after the
                         // portrait adjustments.

@@ -234,7 +234,6 @@ namespace sytaNor
                             lblSep6.Visible = false;
                             toolStripLabel1.Visible = false;
                         }
-                        toolStrip3.Width = toolStrip3.Width;
                         toolStrip2.MaximumSize = new System.Drawing.Size((this.Width - toolStrip3.Width) + 5, toolStrip2.Height);
                         toolStrip1.MaximumSize = new System.Drawing.Size((this.Width - toolStrip3.Width) + 5, toolStrip1.Height);
                         if (_orgMaxWidth != width)
@@ -247,7 +246,6 @@ namespace sytaNor
                                 lblSep4.Width = lblSep4.Width / 2;
                                 lblSep6.Width = lblSep6.Width / 2;
                             }
-                            toolStrip3.Width = toolStrip3.Width;
                             toolStrip3.Left = this.Width - toolStrip3.Width;
                             toolStrip2.MaximumSize = new System.Drawing.Size((this.Width - toolStrip3.Width) + 10, toolStrip2.Height);
                             toolStrip1.MaximumSize = new System.Drawing.Size((this.Width - toolStrip3.Width) + 10, toolStrip1.Height);
@@ -281,7 +279,6 @@ namespace sytaNor
                         lblSep5.Visible = true;
                         toolStrip2.MaximumSize = new System.Drawing.Size((this.Width - toolStrip3.Width) + 10, toolStrip2.Height);
                         toolStrip1.MaximumSize = new System.Drawing.Size((this.Width - toolStrip3.Width) + 10, toolStrip1.Height);
-                        toolStrip3.Width = toolStrip3.Width;
                         toolStrip3.Left = this.Width - toolStrip3.Width;
                         lblInformation.Top = toolStrip3.Bottom;
                         lblInformation.Width = this.Width;
