@@ -74,7 +74,7 @@ namespace pDocDuoAdministrator
                             XmlNodeList xNodeList = doc.GetElementsByTagName("PDFUniqueIdentifier");
                             foreach (XmlNode unqIdNode in xNodeList)
                             {
-                                if (unqIdNode.InnerText == pdfUniqueId.ToString())
+                                if (unqIdNode.InnerText == pdfUniqueId)
                                 {
                                     // Each PDFUniqueIdentifier element sits inside its own entry,
                                     // so the entry (the parent) is removed from its own parent

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace pDocSignerDuoTD
@@ -18,40 +17,40 @@ namespace pDocSignerDuoTD
         public void FormatData(ref string xPos, ref string yPos, ref string Width, ref string Height)
         {
             int nxPos;
-            if (xPos.ToString().Split('.').Count() <= 1)
+            if (xPos.Split('.').Length <= 1)
             {
                 nxPos = 0;
             }
             else
             {
-                nxPos = xPos.ToString().Split('.').ToList().ElementAt(1).Length;
+                nxPos = xPos.Split('.')[1].Length;
             }
             int nyPos;
-            if (yPos.ToString().Split('.').Count() <= 1)
+            if (yPos.Split('.').Length <= 1)
             {
                 nyPos = 0;
             }
             else
             {
-                nyPos = yPos.ToString().Split('.').ToList().ElementAt(1).Length;
+                nyPos = yPos.Split('.')[1].Length;
             }
             int nWidth;
-            if (Width.ToString().Split('.').Count() <= 1)
+            if (Width.Split('.').Length <= 1)
             {
                 nWidth = 0;
             }
             else
             {
-                nWidth = Width.ToString().Split('.').ToList().ElementAt(1).Length;
+                nWidth = Width.Split('.')[1].Length;
             }
             int nHeight;
-            if (Height.ToString().Split('.').Count() <= 1)
+            if (Height.Split('.').Length <= 1)
             {
                 nHeight = 0;
             }
             else
             {
-                nHeight = Height.ToString().Split('.').ToList().ElementAt(1).Length;
+                nHeight = Height.Split('.')[1].Length;
             }
             int nFlag = 0;
             if (nxPos > 0 || nyPos > 0 || nWidth > 0 || nHeight > 0)
