@@ -2643,10 +2643,11 @@ namespace pDocDuoAutomaticOriginator
                     // the later File.Copy calls.
                     if (_showOperatorConfirmDialog == true && CheckForFileExists(fileName, destinationPDFPath))
                     {                       
-                        if (_saveClicked)
+                        if (_saveClicked && this.InvokeRequired)
                         {
                             // BeginInvoke plus the wait runs the prompt on the UI thread and holds
-                            // this thread until the operator answers.
+                            // this thread until the operator answers. On the UI thread itself
+                            // (Confirm Cancel after a save request) the prompt is shown below.
                             IAsyncResult invokeResult = this.BeginInvoke(new InvokeFileOverwriteMessage(FileOverWriteMessage));
                             invokeResult.AsyncWaitHandle.WaitOne();
                             bool result = (bool)this.EndInvoke(invokeResult);

@@ -110,13 +110,14 @@ namespace pDocSignerDuo.Tests
         }
 
         /// <summary>Waits for the Confirm Cancel button and clicks it, as the operator does.</summary>
-        void ConfirmCancel()
+        List<string> ConfirmCancel(Func<string, string> answer = null)
         {
             var button = Ui.Control<Button>(form, "btnSaveSignedDoc");
             for (int i = 0; i < 50 && !(button.Enabled && button.Text == "Confirm Cancel"); i++) Ui.Run(() => Ui.Pump(100));
             Assert.Equal("Confirm Cancel", button.Text);
-            Ui.Run(() => Ui.Click(form, "btnSaveSignedDoc"));
+            var texts = Ui.Run(() => Ui.Click(form, "btnSaveSignedDoc"), answer);
             WaitForClose();
+            return texts;
         }
 
         string[] Filed(string folder)
@@ -205,6 +206,20 @@ namespace pDocSignerDuo.Tests
             WaitForClose();
             Assert.Single(Filed("Cancelled"));
             Assert.False(File.Exists(pdf));
+        }
+
+        [Fact]
+        public void ConfirmCancelAfterASaveRequestAsksBeforeOverwritingAnExistingName()
+        {
+            Configure("OperatorConfirmation", "1", "AppendDateAndTime", "0", "AddOperatorNameOption", "0");
+            Directory.CreateDirectory(Path.Combine(storage, "Cancelled"));
+            File.WriteAllText(Path.Combine(storage, "Cancelled", "Lease.pdf"), "old");
+            Push();
+            Ui.Run(() => Ui.Click(form, "btnSaveSignedDoc"), t => "Yes");
+            Assert.Equal("SAVESIGNEDDOC", signer.Next());
+            signer.Send("CANCEL");
+            Assert.Contains(ConfirmCancel(t => "Yes"), t => t.StartsWith("File with the specified name already exists"));
+            Assert.StartsWith("%PDF", File.ReadAllText(Path.Combine(storage, "Cancelled", "Lease.pdf")));
         }
 
         [Fact]
