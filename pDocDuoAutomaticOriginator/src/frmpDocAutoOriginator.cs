@@ -290,9 +290,9 @@ namespace pDocDuoAutomaticOriginator
                         pipeClient.BeginWrite(pipeMessage, 0, pipeMessage.Length, new AsyncCallback(AsyncSend), pipeClient);
                         System.Threading.Thread.Sleep(1000);
                         // This blocks until WaitForConnectionCallBack receives an app-name reply
-                        // (or an empty status) and sets the event. If the tablet app never
-                        // answers, FormClosing waits here.
-                        _oSignalEvent.WaitOne();
+                        // (or an empty status) and sets the event, or for 10 s when the tablet app
+                        // does not answer; the name last received (none: no prompt) then decides.
+                        _oSignalEvent.WaitOne(10000);
                         _oSignalEvent.Reset();
                     }
                     catch (TimeoutException ex)

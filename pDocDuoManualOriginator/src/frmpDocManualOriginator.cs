@@ -2221,8 +2221,9 @@ namespace pDocDuoManualOriginator
 
                     System.Threading.Thread.Sleep(1000);
                     // Blocks the UI thread until WaitForConnectionCallBack sets the event after a
-                    // reply arrives. The Reset afterwards re-arms it for the next query.
-                    _oSignalEvent.WaitOne();
+                    // reply arrives, or for 10 s when none comes (then not busy). The Reset
+                    // afterwards re-arms it for the next query.
+                    _oSignalEvent.WaitOne(10 * 1000);
                     _oSignalEvent.Reset();
                 }
 

@@ -407,6 +407,16 @@ namespace pDocSignerDuo.Tests
             Assert.False(File.Exists(pdf));
         }
 
+        [Fact]
+        public void ClosingTheWindowWhenTheSignerDoesNotAnswerClosesItAfterAWait()
+        {
+            Push();
+            signer.AppName = null;
+            Ui.Run(() => form.Close());
+            Assert.Equal("APPNAME", signer.Next());
+            Assert.True(form.IsDisposed);
+        }
+
         /// <summary>The operator enters the name fields and confirms a cancelled session; returns the stored name.</summary>
         string CancelledName(Action<frmpDocAutoOriginator> enter)
         {

@@ -12,8 +12,9 @@ namespace pDocSignerDuo.Tests
 {
     /// <summary>
     /// The signer's side of the pipes: records each command written to pDocNPIPE2 (answering
-    /// APPNAME with AppName) and sends statuses on pDocNPIPE1. A process named sytaNor (a copy of
-    /// sleep) stands for the running signer the originators look up, start and end by name.
+    /// APPNAME with AppName, unless it is null) and sends statuses on pDocNPIPE1. A process named
+    /// sytaNor (a copy of sleep) stands for the running signer the originators look up, start and
+    /// end by name.
     /// </summary>
     sealed class FakeSigner : IDisposable
     {
@@ -52,7 +53,7 @@ namespace pDocSignerDuo.Tests
                     server.CopyTo(message);
                     string text = Encoding.UTF8.GetString(message.ToArray());
                     Received.Add(text);
-                    if (text == "APPNAME") Task.Run(() => Send(AppName));
+                    if (text == "APPNAME" && AppName != null) Task.Run(() => Send(AppName));
                 }
             }
         }

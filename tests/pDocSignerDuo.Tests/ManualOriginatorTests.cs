@@ -309,6 +309,10 @@ namespace pDocSignerDuo.Tests
                 var form = Start();
                 Push(form, pdf);
                 Sent(signer);
+                signer.AppName = null;                  // no answer in time: taken as not busy
+                Push(form, pdf);
+                Assert.Equal("APPNAME", signer.Next());
+                Sent(signer);
                 signer.AppName = "TDAPP";
                 var texts = Push(form, pdf);
                 Assert.Contains(texts, t => t.StartsWith("Connection with the Tablet Display could not be established"));
